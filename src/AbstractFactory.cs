@@ -1,0 +1,25 @@
+/// <summary>
+/// Both lookups return null in the base class. GetObject&lt;A&gt; also yields null when the result
+/// is not an A.
+/// </summary>
+public abstract class AbstractFactory <T, U> where T : class 
+{
+	protected AbstractFactory() {}
+
+	protected virtual void Filling() {}
+
+	public virtual T GetObject()
+	{
+		return null;
+	}
+
+	public A GetObject<A>(U value) where A : class
+	{
+		return GetObject(value) as A;
+	}
+
+	public virtual T GetObject(U value)
+	{
+		return null;
+	}
+}

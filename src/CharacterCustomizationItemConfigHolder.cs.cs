@@ -1,0 +1,25 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Asset holding all cosmetic item configs, loaded from Resources once and then cached in a static
+/// field.
+/// </summary>
+public class CharacterCustomizationItemConfigHolder : ScriptableObject
+{
+    private static CharacterCustomizationItemConfigHolder _levelsDictionary;
+
+    [SerializeField] private List<CharacterCustomizationItemConfig> _configs;
+
+    public static CharacterCustomizationItemConfigHolder Load()
+    {
+        if (_levelsDictionary == null)
+        {
+            // Returns null if no asset exists at this Resources path.
+            _levelsDictionary = Resources.Load<CharacterCustomizationItemConfigHolder>("CharacterCustomization/CharacterCustomizationItemConfigHolder");
+        }
+        return _levelsDictionary;
+    }
+
+    public List<CharacterCustomizationItemConfig> Configs { get { return _configs; } }
+}

@@ -1,0 +1,16 @@
+using System.Collections;
+using UnityEngine;
+
+public static class CoroutineUtil
+{
+    /// <summary>
+    /// Counts unscaled real time, so the wait still ends while Time.timeScale is 0.
+    /// </summary>
+    public static IEnumerator WaitForRealSeconds(float time)
+    {
+        float start = Time.realtimeSinceStartup;
+
+        while (Time.realtimeSinceStartup < start + time)
+            yield return null;
+    }
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class GameOverManager : MonoBehaviour
+{
+    public PlayerHealth playerHealth;       // Reference to the player's health.
+
+    Animator anim;                          // Reference to the animator component.
+
+    void Awake()
+    {
+        // Set up the reference.
+        anim = GetComponent<Animator>();
+    }
+
+    /// <summary>
+    /// Once health reaches zero the trigger is set again every frame. The animator needs a GameOver
+    /// trigger parameter.
+    /// </summary>
+    void Update()
+    {
+        // If the player has run out of health...
+        if (playerHealth.currentHealth <= 0)
+        {
+            // ... tell the animator the game is over.
+            anim.SetTrigger("GameOver");
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class PublisherButton : AbstractButton
+{
+    protected override void ButtonAction()
+    {
+        // Runs the action only when a connection check succeeds; on failure the transition message
+        // is used.
+        InternetConnection.CheckConnection(InternetSuccesses, null, InternetConnection.LostInternetMessage.transition);
+    }
+
+    protected void InternetSuccesses()
+    {
+        StringExtensions.LogEditor("Переход по ссылке на издателя", Color.green);
+        Application.OpenURL(string.Empty);
+    }
+}

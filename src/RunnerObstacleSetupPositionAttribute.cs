@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Marker attribute with no members of its own.
+/// </summary>
+public class RunnerObstacleSetupPositionAttribute : PropertyAttribute {}

@@ -1,0 +1,44 @@
+public class VotePopupRequestChecker
+{
+    private SerializedPrefsBool _voteRequestSucccess;
+
+    public bool VoteRequestSuccess
+    {
+        private get
+        {
+            if (_voteRequestSucccess == null)
+            {
+                // This uses the same key as the push checker, so both flags share one stored
+                // value.
+                _voteRequestSucccess = new SerializedPrefsBool(StringExtensions.EncryptToBase64("Common.PushRequestSuccess"), false);
+            }
+
+            return _voteRequestSucccess.Value;
+        }
+        set
+        {
+            if (_voteRequestSucccess == null)
+            {
+                _voteRequestSucccess = new SerializedPrefsBool(StringExtensions.EncryptToBase64("Common.PushRequestSuccess"), false);
+            }
+
+            _voteRequestSucccess.Value = value;
+        }
+    }
+
+    /// <summary>
+    /// The vote popup is offered only at levels 3 and 5, at most once per level, and never after a
+    /// successful vote.
+    /// </summary>
+    public bool RequestAvailable
+    {
+        get
+        {
+            if (!VoteRequestSuccess && GameSettings.CurrentLevel != GameSettings.LastShowVotePopupLevel)
+            {
+                return (GameSettings.CurrentLevel == 3 || GameSettings.CurrentLevel == 5);
+            }
+            return false;
+        }
+    }
+}

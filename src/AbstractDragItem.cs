@@ -55,7 +55,7 @@ public abstract class AbstractDragItem : AbstractToucheObject
 	/// <summary>
 	/// The DragEnabled setter uses _dragItem, so it must not be set before this runs.
 	/// </summary>
-	protected virtual void Awake()
+	protected override void Awake()
 	{
 		base.Awake();
 		_dragItem = transform.GetComponent<tk2dUIDragItem>();

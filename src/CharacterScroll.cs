@@ -8,7 +8,7 @@ public class CharacterScroll : BaseEndlessScroll<CharacterScrollItem>
     [Inject] private DiContainer _diContainer;
     [SerializeField] private List<CharacterScrollItem> _itemsPrefabs;
 
-    protected void Start()
+    protected override void Start()
     {
         Init();
         base.Start();

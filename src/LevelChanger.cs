@@ -52,7 +52,7 @@ public class LevelChanger
         }
     }
     
-    public virtual void StartLoadLevel(LevelId level, bool withLoadScreen, Action<DiContainer> extraBindings = null)
+    public virtual void StartLoadLevel(LevelId level, bool withLoadScreen = true, Action<DiContainer> extraBindings = null)
     {
         // Requests made while a load is already running are dropped, not queued.
         if (IsLoadingStarted)

@@ -8,7 +8,7 @@ public class LocalizationChangerButton : AbstractButton
     private readonly Color32 ActiveColor = new Color32(143, 202, 0, 255);
     private readonly Color32 UnactiveColor = new Color32(195, 201, 188, 255);
 
-    private void OnEnable()
+    protected override void OnEnable()
     {
         base.OnEnable();
         // A static event holds this button, so the subscription must be removed in OnDisable.
@@ -17,7 +17,7 @@ public class LocalizationChangerButton : AbstractButton
         OnLoaclizationChange(LocalizationController.CurrentLanguageCode);
     }
 
-    private void OnDisable()
+    protected override void OnDisable()
     {
         base.OnDisable();
         LocalizationController.OnLocalizationChange -= OnLoaclizationChange;

@@ -37,7 +37,7 @@ public class RoomTopDownGameController : RunnerBaseGameController
                 obj.PassSolutionCount = obj.SolutionCount + 60f;
             }
         });
-        characterMotor.Revive();
+        _topdownCharacterController.Revive();
     }
     /// <summary>
     /// Loads the level matching the current level number. If no entry matches, levelData is null

@@ -57,7 +57,7 @@ public class Wallet
 	/// </summary>
 	public bool BuyForBolts(int cost)
 	{
-		if(Bolts > cost)
+		if(Bolts >= cost)
 		{
 			Bolts -= cost;
 			return true;

@@ -4,7 +4,7 @@ namespace Store
 {
     public class GooglePlayInAppManager : UnityIAPManager
     {
-        protected virtual ConfigurationBuilder GetConfigurationBuilder()
+        protected override ConfigurationBuilder GetConfigurationBuilder()
         {
             ConfigurationBuilder builder = base.GetConfigurationBuilder();
 

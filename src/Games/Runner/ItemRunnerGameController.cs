@@ -1,5 +1,4 @@
 using System.Linq;
-using Modules.General;
 using UnityEngine;
 using Zenject;
 using Debug = UnityEngine.Debug;

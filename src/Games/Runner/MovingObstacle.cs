@@ -1,6 +1,4 @@
 using DG.Tweening;
-using Modules.General;
-using Modules.SimpleSpline;
 using UnityEngine;
 
 namespace Games.Runner

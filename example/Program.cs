@@ -1,0 +1,125 @@
+// The host: does Unity's part for the game (starts scene 0 like a device, runs frames, passes taps and keys).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using StandIn;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public static class Program
+{
+    public static void Main(string[] args)
+    {
+        Start();
+        IEnumerable<string> commands = args.Length > 0 ? args : ReadLines();
+        foreach (string command in commands)
+        {
+            if (!Run(command) || Host.IsQuitting)
+                break;
+        }
+    }
+
+    /// <summary>Registers the scenes in build order and loads scene 0, as a device starts the game.</summary>
+    public static void Start()
+    {
+        Engine.Reset();
+        Scenes.Register();
+        Host.StartGame();
+        Engine.Frame();
+    }
+
+    /// <summary>Runs one command; false when the run should end.</summary>
+    public static bool Run(string command)
+    {
+        string[] parts = command.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+        if (parts.Length == 0)
+            return true;
+        string arg = parts.Length > 1 ? parts[1].Trim() : "";
+        switch (parts[0])
+        {
+            case "frames": Engine.Frames(int.Parse(arg)); break;
+            case "seconds": Engine.Seconds(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); break;
+            case "tap": Tap(arg); break;
+            case "key": Host.KeyUp((KeyCode)Enum.Parse(typeof(KeyCode), arg)); Engine.Frame(); break;
+            case "button": VirtualInput.Press(arg); Engine.Frame(); break;
+            case "swipe": Swipe(arg); break;
+            case "dialog": Dialog(int.Parse(arg)); break;
+            case "pause": Host.ApplicationPause(true); Engine.Frame(); break;
+            case "resume": Host.ApplicationPause(false); Engine.Frame(); break;
+            case "screen": Console.Write(Host.Dump()); break;
+            case "scene": SceneManager.LoadScene(arg); Engine.Frame(); break;
+            case "menu": Menu(arg); break;
+            case "quit": return false;
+            default: Console.WriteLine("Unknown command: " + command); break;
+        }
+        return true;
+    }
+
+    private static IEnumerable<string> ReadLines()
+    {
+        string line;
+        while ((line = Console.ReadLine()) != null)
+            yield return line;
+    }
+
+    private static void Tap(string name)
+    {
+        GameObject target = Host.Find(name);
+        tk2dUIItem item = target != null ? target.GetComponent<tk2dUIItem>() : null;
+        if (item == null)
+            Console.WriteLine("Nothing to tap: " + name);
+        else
+            item.SimulateClick();
+        Engine.Frame();
+    }
+
+    private static void Swipe(string direction)
+    {
+        Vector2 from = new Vector2(Screen.width / 2f, Screen.height / 2f);
+        Vector2 way = direction == "left" ? new Vector2(-Screen.width * 0.4f, 0)
+            : direction == "right" ? new Vector2(Screen.width * 0.4f, 0) : new Vector2(0, Screen.height * 0.3f);
+        TouchPhase[] phases = { TouchPhase.Began, TouchPhase.Moved, TouchPhase.Ended };
+        for (int i = 0; i < phases.Length; i++)
+        {
+            Vector2 at = from + way * (i / 2f);
+            Host.Touches(new Touch { fingerId = 0, position = at, phase = phases[i] });
+            Host.Mouse(at, i == 0, i < 2, i == 2);
+            Engine.Frame();
+        }
+    }
+
+    private static void Dialog(int index)
+    {
+        if (Dialogs.Open == null)
+            Console.WriteLine("No dialog is open");
+        else
+            Dialogs.Answer(index);
+        Engine.Frame();
+    }
+
+    private static void Menu(string arg)
+    {
+        string[] parts = arg.Split(' ', 2);
+        string item = parts.Length > 1 ? parts[1].Trim().Trim('"') : "";
+        GameObject target = Host.Find(parts[0]);
+        MethodInfo method = null;
+        Component owner = null;
+        foreach (Component component in target != null ? target.GetComponents<Component>() : new Component[0])
+        {
+            for (Type type = component.GetType(); type != null && method == null; type = type.BaseType)
+                method = type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                    .FirstOrDefault(m => m.GetCustomAttributes<ContextMenu>().Any(a => a.menuItem == item));
+            if (method != null)
+            {
+                owner = component;
+                break;
+            }
+        }
+        if (method == null)
+            Console.WriteLine("No menu item " + item + " on " + parts[0]);
+        else
+            method.Invoke(owner, null);
+        Engine.Frame();
+    }
+}

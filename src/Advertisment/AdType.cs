@@ -1,0 +1,11 @@
+namespace Advertisment
+{
+    public enum AdType
+    {
+        Banner_top,
+        MoreGames,
+        Interstitial,
+        Rewarded,
+        Nonskipable
+    }
+}

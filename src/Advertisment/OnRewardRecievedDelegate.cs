@@ -1,0 +1,4 @@
+namespace Advertisment
+{
+    public delegate void OnRewardRecievedDelegate(int amount, string tag);
+}

@@ -1,0 +1,8 @@
+public enum CharacterCustomizationCategoryType
+{
+    None,
+    Chest,
+    Face,
+    Head,
+    Legs
+}

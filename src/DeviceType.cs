@@ -1,0 +1,5 @@
+public enum DeviceType
+{
+    phone,
+    tablet
+}

@@ -1,0 +1,9 @@
+namespace Games
+{
+    public enum CollectedItemType
+    {
+        Bolt,
+        RoomCollectItem,
+        SparePart
+    }
+}

@@ -1,0 +1,39 @@
+using UnityEngine;
+using Zenject;
+
+namespace Games.Runner
+{
+    /// <summary>
+    /// A runner pickup. The player takes it on touch: a bolt goes to the wallet and counts for the
+    /// CollectBolts target, a spare part goes to the game controller. It then hides until its chunk
+    /// is reused.
+    /// </summary>
+    public class CollectedItemController : RunnerSpawnServiceSubitem
+    {
+        [Inject] private Wallet _wallet;
+        [Inject] private RunnerBaseGameController _gameController;
+
+        [SerializeField] private CollectedItemType _type = CollectedItemType.Bolt;
+
+        public CollectedItemType Type { get { return _type; } }
+
+        private void OnTriggerEnter(Collider other)
+        {
+            if (other.tag != "RunnerPlayer")
+            {
+                return;
+            }
+
+            if (_type == CollectedItemType.Bolt)
+            {
+                _wallet.AddBolts(1);
+                _gameController.DoSomeAction(WinConditionType.CollectBolts);
+            }
+            else if (_type == CollectedItemType.SparePart)
+            {
+                _gameController.CollectRunnerSparePart();
+            }
+            gameObject.SetActive(false);
+        }
+    }
+}

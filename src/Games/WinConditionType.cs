@@ -1,0 +1,10 @@
+namespace Games
+{
+    public enum WinConditionType
+    {
+        CollectBolts,
+        CollectItemInRoom,
+        CompleteRoomRun,
+        Timer
+    }
+}

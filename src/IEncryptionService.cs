@@ -1,0 +1,6 @@
+public interface IEncryptionService
+{
+    string Encrypt(string input);
+
+    string Decrypt(string input);
+}

@@ -1,0 +1,4 @@
+public interface ILowEndDeviceDetector
+{
+    bool IsLowEndDevice { get; }
+}

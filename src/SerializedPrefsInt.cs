@@ -1,0 +1,27 @@
+using UnityEngine;
+
+/// <summary>
+/// An int kept in PlayerPrefs under the key; reads give the default while nothing is stored, and a
+/// set is saved at once.
+/// </summary>
+public class SerializedPrefsInt
+{
+    private readonly string _key;
+    private readonly int _defaultValue;
+
+    public SerializedPrefsInt(string key, int defaultValue)
+    {
+        _key = key;
+        _defaultValue = defaultValue;
+    }
+
+    public int Value
+    {
+        get { return PlayerPrefs.GetInt(_key, _defaultValue); }
+        set
+        {
+            PlayerPrefs.SetInt(_key, value);
+            PlayerPrefs.Save();
+        }
+    }
+}

@@ -1,0 +1,5 @@
+public enum SoundKeyType
+{
+    key,
+    tag
+}

@@ -1,0 +1,79 @@
+// Stand-in for the device side of Unity: scenes in build order, input for the next frame, pause, and the screen dump.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace StandIn
+{
+    public static class Host
+    {
+        public static readonly List<string> OpenedUrls = new List<string>();
+        public static readonly List<string> Errors = new List<string>();
+        public static bool IsQuitting;
+
+        public static SystemLanguage SystemLanguage { get => Application._language; set => Application._language = value; }
+
+        public static NetworkReachability InternetReachability { get => Application._reachability; set => Application._reachability = value; }
+
+        public static void SetScreen(int width, int height, float dpi) => (Screen._width, Screen._height, Screen._dpi) = (width, height, dpi);
+
+        public static void RegisterScene(string name, Action build) => SceneManager.Registered.Add(new KeyValuePair<string, Action>(name, build));
+
+        public static void StartGame() => SceneManager.LoadScene(0);
+
+        public static void KeyUp(KeyCode key) => UnityEngine.Input._nextUp.Add(key);
+
+        public static void Touches(params Touch[] touches) => UnityEngine.Input._nextTouches = touches;
+
+        public static void Mouse(Vector3 pos, bool down, bool held, bool up)
+        {
+            UnityEngine.Input.mousePosition = pos;
+            UnityEngine.Input._nextMouse = new[] { down, held, up };
+        }
+
+        public static void ApplicationPause(bool paused)
+        {
+            foreach (GameObject go in Engine.Live())
+                go.SendMessage("OnApplicationPause", paused);
+        }
+
+        public static GameObject Find(string name) => Engine.Live().FirstOrDefault(go => go.name == name && go.activeInHierarchy);
+
+        public static string Dump()
+        {
+            var text = new StringBuilder();
+            foreach (GameObject go in Engine.Live().Where(go => go.transform.parent == null))
+                Dump(go, 0, text);
+            return text.ToString();
+        }
+
+        private static void Dump(GameObject go, int depth, StringBuilder text)
+        {
+            if (!go.activeSelf)
+                return;
+            text.Append(' ', depth * 2).Append(go.name);
+            foreach (Component c in go._components.Where(c => c is IVisible && (!(c is Behaviour b) || b.enabled)))
+            {
+                string seen = ((IVisible)c).Describe();
+                if (seen != null)
+                    text.Append(" [").Append(seen).Append(']');
+            }
+            text.AppendLine();
+            foreach (Transform child in go.transform._children)
+                Dump(child.gameObject, depth + 1, text);
+        }
+
+        internal static void Clear()
+        {
+            OpenedUrls.Clear();
+            Errors.Clear();
+            IsQuitting = false;
+            SystemLanguage = SystemLanguage.English;
+            InternetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+            SetScreen(1080, 1920, 400f);
+        }
+    }
+}

@@ -48,9 +48,9 @@ namespace Logo
                 _firstIntro.Value = false;
                 yield return new WaitForSeconds(5f);
                 levelChanger.StartLoadLevel(LevelId.Room_CutScenes, false, null);
+                // The cutscene room loads ChooseCharacter when it ends.
+                yield break;
             }
-            // This also runs after the cutscene load on first launch, because there is no else or
-            // yield break.
             levelChanger.StartLoadLevel(LevelId.ChooseCharacter, false, null);
         }
 

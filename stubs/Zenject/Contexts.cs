@@ -61,8 +61,9 @@ namespace Zenject
                 {
                     container.Inject(behaviour);
                 }
-                container.InitializeAll();
             }
+            // As Zenject's project kernel does, IInitializables run once the prefab's objects are awake.
+            container.InitializeAll();
         }
     }
 

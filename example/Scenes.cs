@@ -54,6 +54,7 @@ public static partial class Scenes
         Make<ResetProgressButton>("ResetProgressButton");
         Make<PopupOpenButton>("PopupButton", null, "_popupId", PopupId.Start);
         Make<LevelChangerReloadSceneButton>("ReloadButton");
+        Extras(nameof(ChooseCharacter));
     }
 
     /// <summary>What a scene with popups holds (its context needs PopupsInstaller): the bound PopupManager,

@@ -5,38 +5,11 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static Play;
 
 /// <summary>The start of the game as the example runs it: launch, load screen, popups, back key, dialogs.</summary>
 public class StartTests
 {
-    private static string NewDir() => Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
-
-    private static void Launch(string dir)
-    {
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
-        Program.Start();
-    }
-
-    /// <summary>A first launch run past the intro, standing in ChooseCharacter.</summary>
-    private static void ToChooseCharacter()
-    {
-        Launch(NewDir());
-        Run("seconds 15");
-        Assert.Equal("ChooseCharacter", Scene);
-    }
-
-    private static void Run(params string[] commands)
-    {
-        foreach (string command in commands)
-            Program.Run(command);
-    }
-
-    private static string Scene => SceneManager.GetActiveScene().name;
-
-    private static PopupManager Popups => Host.Find("Popups").GetComponent<PopupManager>();
-
-    private static string Text(string name) => Host.Find(name).GetComponent<TextMeshPro>().text;
-
     private static float Dim => Host.Find("Dummy").GetComponent<tk2dSprite>().color.a;
 
     [Fact]
@@ -51,16 +24,16 @@ public class StartTests
             Launch(dir);
             Run("seconds 8.1");
             Assert.Contains("Intro_High.mp4", log.ToString());
-            Assert.Equal("Room_CutScenes", Scene);
+            Assert.Equal("Room_CutScenes", SceneName);
             Run("seconds 3.5");
-            Assert.Equal("Room_CutScenes", Scene);
+            Assert.Equal("Room_CutScenes", SceneName);
             Run("seconds 2");
-            Assert.Equal("ChooseCharacter", Scene);
+            Assert.Equal("ChooseCharacter", SceneName);
 
             log.GetStringBuilder().Clear();
             Launch(dir);
             Run("seconds 3.1");
-            Assert.Equal("ChooseCharacter", Scene);
+            Assert.Equal("ChooseCharacter", SceneName);
             Assert.DoesNotContain("Intro_High.mp4", log.ToString());
         }
         finally
@@ -74,7 +47,7 @@ public class StartTests
     {
         Launch(NewDir());
         Run("seconds 8.1", "tap SkipButton", "seconds 1.1");
-        Assert.Equal("ChooseCharacter", Scene);
+        Assert.Equal("ChooseCharacter", SceneName);
     }
 
     [Fact]
@@ -94,7 +67,7 @@ public class StartTests
         Assert.NotNull(Host.Find("LeftDoor"));
         Run("seconds 1");
         Assert.Null(Host.Find("LeftDoor"));
-        Assert.Equal("ChooseCharacter", Scene);
+        Assert.Equal("ChooseCharacter", SceneName);
     }
 
     [Fact]
@@ -162,7 +135,7 @@ public class StartTests
         Run("seconds 8.1", "key Escape", "seconds 0.5");
         Assert.NotNull(Host.Find("LeftDoor"));
         Run("key Escape", "seconds 2");
-        Assert.Equal("ChooseCharacter", Scene);
+        Assert.Equal("ChooseCharacter", SceneName);
         Assert.Null(Dialogs.Open);
         Run("tap ReloadButton", "key Escape", "seconds 2");
         Assert.Null(Dialogs.Open);

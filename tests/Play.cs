@@ -1,0 +1,39 @@
+using System;
+using System.IO;
+using StandIn;
+using TMPro;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+/// <summary>Plays the game as the example host joins it; tests use it with `using static Play;`.</summary>
+public static class Play
+{
+    public static string NewDir() => Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+
+    /// <summary>Starts the game like a device, its saved state in dir (a new dir is a first launch).</summary>
+    public static void Launch(string dir)
+    {
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
+        Program.Start();
+    }
+
+    /// <summary>A first launch run past the intro, standing in ChooseCharacter.</summary>
+    public static void ToChooseCharacter()
+    {
+        Launch(NewDir());
+        Run("seconds 15");
+        Assert.Equal("ChooseCharacter", SceneName);
+    }
+
+    public static void Run(params string[] commands)
+    {
+        foreach (string command in commands)
+            Program.Run(command);
+    }
+
+    public static string SceneName => SceneManager.GetActiveScene().name;
+
+    public static PopupManager Popups => Host.Find("Popups").GetComponent<PopupManager>();
+
+    public static string Text(string name) => Host.Find(name).GetComponent<TextMeshPro>().text;
+}

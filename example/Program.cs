@@ -48,12 +48,23 @@ public static class Program
             case "pause": Host.ApplicationPause(true); Engine.Frame(); break;
             case "resume": Host.ApplicationPause(false); Engine.Frame(); break;
             case "screen": Console.Write(Host.Dump()); break;
-            case "scene": SceneManager.LoadScene(arg); Engine.Frame(); break;
+            case "offline": case "online": Host.InternetReachability = parts[0] == "online" ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable; break;
+            case "screen-size": int[] size = Array.ConvertAll(arg.Split(), int.Parse); Host.SetScreen(size[0], size[1], size[2]); break;
+            case "scene": OpenScene(arg); break;
             case "menu": Menu(arg); break;
             case "quit": return false;
             default: Console.WriteLine("Unknown command: " + command); break;
         }
         return true;
+    }
+
+    /// <summary>Plays from the named scene, as Unity's editor does with the scene open: a new session.</summary>
+    private static void OpenScene(string name)
+    {
+        Engine.Reset();
+        Scenes.Register();
+        SceneManager.LoadScene(name);
+        Engine.Frame();
     }
 
     private static IEnumerable<string> ReadLines()

@@ -33,11 +33,13 @@ public class RunnerObstaclesGenerator : MonoBehaviour
     /// path end. Calls append to the lists without clearing them, so a second call duplicates every
     /// sample.
     /// </summary>
+    [ContextMenu("Pregenerate")]
     public void Pregenerate()
     {
         if (dotsGenerationParent == null) dotsGenerationParent = new GameObject("~DotsGeneration").transform;
 
-        var moveLength = pathGenerator.Lenght;
+        // Lenght is known only once the path is built (on reading Path).
+        var moveLength = pathGenerator.Path.Count > 0 ? pathGenerator.Lenght : 0f;
         Debug.Log(moveLength);
         // Example: generationLenght 2 and length 7 give samples at 2, 4 and 6; a generationLenght
         // of 0 or less never ends the loop.

@@ -45,8 +45,10 @@ namespace UnityEngine
         public void SetBool(string name, bool value) => _bools[name] = value;
         public bool GetBool(string name) => _bools.TryGetValue(name, out bool v) && v;
 
-        // Plain rule: a trigger enters the state of the same name at once (no controller graph here).
-        public void SetTrigger(string name) => Play(name);
+        // The controller's data: the state a trigger enters (a trigger missing here enters the state of its own name).
+        public Dictionary<string, string> triggerStates = new Dictionary<string, string>();
+
+        public void SetTrigger(string name) => Play(triggerStates.TryGetValue(name, out string state) ? state : name);
 
         public void ResetTrigger(string name)
         {

@@ -66,7 +66,14 @@ namespace UnityEngine.SceneManagement
             Active = new Scene(++_handles, Registered[index].Key, index);
             using (Engine.HoldAwake())
                 Registered[index].Value();
-            sceneLoaded?.Invoke(Active, LoadSceneMode.Single);
+            try
+            {
+                sceneLoaded?.Invoke(Active, LoadSceneMode.Single);
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+            }
         }
 
         internal static void Clear()

@@ -72,6 +72,7 @@ namespace StandIn
             Updated?.Invoke();
             Broadcast("LateUpdate");
             LateUpdated?.Invoke();
+            Broadcast("OnGUI");
             RunRoutines(true);
             UnityEngine.Input.EndFrame();
             Objects.RemoveAll(o => o._destroyed);

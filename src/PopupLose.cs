@@ -54,7 +54,7 @@ public class PopupLose : PopupScreenWindow
     protected override void OnShow(System.Action callback)
     {
         base.OnShow(callback);
-        SoundManager.StopSound(SoundKeyType.tag, "bgMusic", 0.1f);
+        SoundManager.StopSound(SoundKeyType.tag, "bgmusic", 0.1f);
         SoundManager.PlaySound("endgameFail");
     }
 

@@ -124,6 +124,7 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
         // change; all others go back to the pool.
         SoundItemPool.GetAllActiveObjects().Where(a => !a.DontDestroyOnLoad).ToList().ForEach(a => a.ReleaseObject());
 
+        _soundsDictionaryScene.RemoveAll(a => !a.Scenes.Contains(levelId));
         // Collected with ToList first, because removing keys from a dictionary while enumerating
         // it throws.
         List<KeyValuePair<string, AudioClip>> clipsData = _clipsData.Where(a => _soundsDictionaryScene.FirstOrDefault(b => b.SoundId == a.Key) == null).ToList();

@@ -78,7 +78,7 @@ public class PopupWin : PopupScreenWindow
     protected override void OnShow(Action callback)
     {
         base.OnShow(callback);
-        SoundManager.StopSound(SoundKeyType.tag, "bgMusic", 0.1f);
+        SoundManager.StopSound(SoundKeyType.tag, "bgmusic", 0.1f);
         SoundManager.PlaySound("endgameWin", string.Empty, null, false, false);
     }
 
@@ -152,10 +152,10 @@ public class PopupWin : PopupScreenWindow
                 _popupManager.ShowPopup(PopupId.Vote, null, new Action(LoadNextLevel));
             });
         }
-
-        // This also runs after the push or vote branches above, not only when no request is
-        // available.
-        LoadNextLevel();
+        else
+        {
+            LoadNextLevel();
+        }
     }
 
     

@@ -27,5 +27,6 @@ public class AnalyticsButton : MonoBehaviour
 
     private void SendYMAnalytics()
     {
+        AnalyticsController.LogEventToAppMetrica(category, steps);
     }
 }

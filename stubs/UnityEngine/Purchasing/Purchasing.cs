@@ -172,11 +172,11 @@ namespace UnityEngine.Purchasing
 
     public static class UnityPurchasing
     {
-        /// <summary>The store answers at once: every product asked for, at "$0.99" in USD.</summary>
+        /// <summary>The store answers at once: every product asked for, at "0.99" in USD (a plain number, as the subscription button parses it).</summary>
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
             Product[] products = builder.Products
-                .Select(d => new Product(d, new ProductMetadata("$0.99", "USD")))
+                .Select(d => new Product(d, new ProductMetadata("0.99", "USD")))
                 .ToArray();
             listener.OnInitialized(new StoreController(listener, new ProductCollection(products)), new ExtensionProvider());
         }

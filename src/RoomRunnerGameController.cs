@@ -18,6 +18,10 @@ public class RoomRunnerGameController : RunnerBaseGameController
 
     public static LevelId NextLevel = LevelId.ChooseCharacter;
 
+    // Set in Init: only the scene started in cutscene mode may leave it, not a room run still
+    // updating under the load screen.
+    bool _cutSceneMode;
+
     [Inject] DiContainer _container;
     [Inject] LevelChanger _levelChanger;
 
@@ -44,7 +48,8 @@ public class RoomRunnerGameController : RunnerBaseGameController
     {
         // Cutscene mode skips all level setup, so Update has to leave this mode and load the next
         // level.
-        if (RoomRunnerForCutSceneMazafakka)
+        _cutSceneMode = RoomRunnerForCutSceneMazafakka;
+        if (_cutSceneMode)
         {
             _guiCamera.gameObject.SetActive(false);
             _playableDirector.Play(CutSceneForPlaying);
@@ -138,7 +143,7 @@ public class RoomRunnerGameController : RunnerBaseGameController
 
     protected override void Update()
     {
-        if (RoomRunnerForCutSceneMazafakka)
+        if (_cutSceneMode && RoomRunnerForCutSceneMazafakka)
         {
             // Once the director is no longer playing, the flag is cleared before loading so the
             // load is only requested once.

@@ -7,7 +7,7 @@ namespace Games.TopDown
 {
     /// <summary>
     /// The room character: walks on the floor the way the last swipe pointed, as seen through the
-    /// camera, until the next swipe; stops on pause, win and death.
+    /// camera, until the next swipe; stops on pause, win and death. Counts the time played.
     /// </summary>
     public class TopDownCharacterController : BaseCharacterController, ITopDownCharacterController
     {
@@ -110,6 +110,8 @@ namespace Games.TopDown
 
             ReadSwipe();
             transform.position += _direction * (_speed * Time.deltaTime);
+            // The time played under control is what a Timer target counts.
+            _gameController.DoSomeAction(WinConditionType.Timer, Time.deltaTime);
         }
 
         /// <summary>

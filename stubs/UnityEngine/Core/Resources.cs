@@ -16,7 +16,13 @@ namespace UnityEngine
         private static readonly Dictionary<string, Object> _cache = new Dictionary<string, Object>();
         private static readonly Dictionary<string, Type> _types = new Dictionary<string, Type>();
 
-        internal static void Clear() => _cache.Clear();
+        // Assets loaded before a reset belong to the last run: destroyed, so statics that cached them (== null) load anew.
+        internal static void Clear()
+        {
+            foreach (Object asset in _cache.Values)
+                asset._destroyed = true;
+            _cache.Clear();
+        }
 
         public static Object Load(string path) => Load(path, typeof(Object));
 

@@ -15,6 +15,8 @@ namespace UnityEngine.Playables
         public double duration => GetDuration();
 
         protected virtual double GetDuration() => 0d;
+
+        internal virtual IEnumerable<string> ActiveTracks(double time) => new string[0];
     }
 
     public class PlayableDirector : Behaviour
@@ -23,6 +25,10 @@ namespace UnityEngine.Playables
 
         [SerializeField]
         private PlayableAsset _playableAsset;
+
+        // The scene objects the asset's tracks are bound to (Unity's scene bindings), matched by name.
+        [SerializeField]
+        private List<GameObject> _bindings = new List<GameObject>();
 
         static PlayableDirector()
         {
@@ -86,6 +92,10 @@ namespace UnityEngine.Playables
                 else if (director.isActiveAndEnabled)
                 {
                     director.time += Time.deltaTime;
+                    foreach (string track in director._playableAsset.ActiveTracks(director.time))
+                    {
+                        director._bindings.Find(b => b != null && b.name == track)?.SetActive(true);
+                    }
                     if (director.time >= director.duration)
                     {
                         director.Stop();

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using Logo;
 using StandIn;
+using TMPro;
 using UnityEngine;
 using UnityEngine.Playables;
 using UnityEngine.Timeline;
@@ -54,6 +55,18 @@ public static partial class Scenes
         Make<ResetProgressButton>("ResetProgressButton");
         Make<PopupOpenButton>("PopupButton", null, "_popupId", PopupId.Start);
         Make<LevelChangerReloadSceneButton>("ReloadButton");
+        Make<CheatAddBolts>("CheatBoltsButton");
+        GameObject buyButton = Make("BuyButton");
+        Bind(Make<ChooseCharacterController>("ChooseCharacterController", null, "_scroll", Carousel(0f),
+            "_buyButton", Add<ChooseCharacterBuyButton>(buyButton, "_priceVisualizer", Make<TextMeshPro>("Price", buyButton.transform)),
+            "_choosedButton", Make<tk2dSprite>("ChosenMark", null, "_spriteName", "chosen").transform,
+            "_buyCharacterParticles", Make<ParticleSystem>("BuyParticles")));
+        GameObject customize = Make("CustomizationButton");
+        Add<CharacterCustomizationButton>(customize);
+        Add<LevelChangerButton>(customize, "_levelId", LevelId.CharacterCustomization);
+        GameObject badge = Make("AvailableItems", customize.transform);
+        Add<ChooseCharacterAvailableCustomizationItems>(badge, "_itemsCountAvailable", Add<TextMeshPro>(badge));
+        LevelProgress();
         Extras(nameof(ChooseCharacter));
     }
 

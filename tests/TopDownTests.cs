@@ -68,6 +68,17 @@ public class TopDownTests
     }
 
     [Fact]
+    public void ReplayAfterALossStartsTheTargetsFromZero()
+    {
+        ToChooseCharacter();
+        ToRoom();
+        Run("tap CloseButton", "seconds 31", "tap CloseButton", "seconds 1", "tap CloseButton", "seconds 3");
+        Assert.Equal("ChooseCharacter", SceneName);
+        ToRoom();
+        Assert.Equal("Seconds played 0/30", Text("Target2"));
+    }
+
+    [Fact]
     public void OutfitItemsOnTheRoomCharacterAreScaledForTheRoom()
     {
         ToChooseCharacter();

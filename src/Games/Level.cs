@@ -35,7 +35,11 @@ namespace Games
 
         public int LevelNumber { get { return _levelNumber; } }
         public LevelId LevelScene { get { return _levelScene; } }
-        public List<WinCondition> WinConditions { get { return _winConditions; } }
+        /// <summary>
+        /// Each play gets its own copies of the targets, so a replay starts from zero with the
+        /// amounts set in the asset.
+        /// </summary>
+        public List<WinCondition> WinConditions { get { return _winConditions.ConvertAll(condition => condition.Copy()); } }
         public string Theme { get { return _theme; } }
 
         public int StartDifficulty { get { return _startDifficulty; } }

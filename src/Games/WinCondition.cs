@@ -45,5 +45,10 @@ namespace Games
         {
             get { return _passSolutionCount > 0 ? Mathf.Clamp01(_solutionCount / _passSolutionCount) : 1f; }
         }
+
+        public WinCondition Copy()
+        {
+            return (WinCondition)MemberwiseClone();
+        }
     }
 }

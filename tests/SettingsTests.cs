@@ -52,9 +52,11 @@ public class SettingsTests
         ToChooseCharacter();
         Run("tap PopupButton");
         Assert.Contains("ui_click", Keys);
+        Assert.Contains("ui_popupShow", Keys);
         Run("seconds 0.4");
         Assert.Equal(new[] { "bgmusic" }, Playing.Select(s => s.SoundTag));
         Run("tap CloseButton");
+        Assert.Contains("ui_popupHide", Keys);
         EndGame(PopupId.Win);
         Run("seconds 0.2");
         Assert.Contains("endgameWin", Keys);

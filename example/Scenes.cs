@@ -53,7 +53,7 @@ public static partial class Scenes
         PopupsLayer();
         Bind(Make<CloseAppButton>("CloseAppButton").GetComponent<tk2dUIItem>(), "CloseAppButton");
         Make<ResetProgressButton>("ResetProgressButton");
-        Make<PopupOpenButton>("PopupButton", null, "_popupId", PopupId.Start);
+        Make<PopupOpenButton>("PopupButton", null, "_popupId", PopupId.GameComplete);
         Make<LevelChangerReloadSceneButton>("ReloadButton");
         Make<CheatAddBolts>("CheatBoltsButton");
         GameObject buyButton = Make("BuyButton");

@@ -84,6 +84,7 @@ public class LevelEndTests
         Level(6, "RoomDarkPlayButton");
         Run("tap CloseButton", "seconds 0.3", "tap WinRunnerCheat", "seconds 2.5");
         Assert.NotNull(Host.Find("Scan(Clone)"));
+        Assert.Equal(Host.Find("ScanPivot").transform.position, Host.Find("ScanCamera").transform.position);
         Assert.Null(Host.Find("Win(Clone)"));
         Assert.Equal(7, GameSettings.CurrentLevel);
     }

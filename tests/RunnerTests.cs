@@ -33,6 +33,7 @@ public class RunnerTests
     public void StartPopupHoldsTheRun_ChunksComeAheadAndPassedOnesAreReused_DifficultyRisesToMax()
     {
         Level(1, "PlayButton");
+        Assert.Equal("Collect 30 bolts 0/30", Text("Goal1"));
         Assert.Equal("Collect 30 bolts 0/30", Text("Target1"));
         RunnerDifficultyController difficulty = Scene<RunnerDifficultyController>();
         Run("seconds 0.2");

@@ -1,3 +1,5 @@
+using Games;
+using System.Collections.Generic;
 using System;
 using System.IO;
 using StandIn;
@@ -87,13 +89,13 @@ public class StartTests
     {
         ToChooseCharacter();
         Run("tap PopupButton");
-        Assert.NotNull(Host.Find("Start(Clone)"));
+        Assert.NotNull(Host.Find("GameComplete(Clone)"));
         Assert.False(tk2dUIManager.Instance.InputEnabled);
         Run("seconds 0.3");
         Assert.True(tk2dUIManager.Instance.InputEnabled);
         Assert.Equal(0.7f, Dim, 3);
         Run("tap CloseButton", "seconds 0.3");
-        Assert.Null(Host.Find("Start(Clone)"));
+        Assert.Null(Host.Find("GameComplete(Clone)"));
         Assert.Equal(0f, Dim);
         Assert.False(Popups.IsAnyPopupsOpened);
     }
@@ -103,15 +105,15 @@ public class StartTests
     {
         ToChooseCharacter();
         Run("tap PopupButton", "seconds 0.3");
-        GameObject first = Host.Find("Start(Clone)");
-        Popups.ShowPopup(PopupId.GameComplete);
+        GameObject first = Host.Find("GameComplete(Clone)");
+        Popups.ShowPopup(PopupId.Start, null, new List<WinCondition>());
         Run("seconds 0.5");
         Assert.False(first.activeSelf);
-        Assert.Equal(PopupId.GameComplete, Popups.LastPopupId);
-        Run("tap CloseButton", "seconds 0.5");
-        Assert.Null(Host.Find("GameComplete(Clone)"));
-        Assert.True(first.activeSelf);
         Assert.Equal(PopupId.Start, Popups.LastPopupId);
+        Run("tap CloseButton", "seconds 0.5");
+        Assert.Null(Host.Find("Start(Clone)"));
+        Assert.True(first.activeSelf);
+        Assert.Equal(PopupId.GameComplete, Popups.LastPopupId);
         Assert.True(tk2dUIManager.Instance.InputEnabled);
     }
 

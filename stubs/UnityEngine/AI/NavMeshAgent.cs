@@ -18,8 +18,6 @@ namespace UnityEngine.AI
 
         public float speed { get; set; } = 3.5f;
         public float stoppingDistance { get; set; }
-        public float remainingDistance => _hasPath ? Vector3.Distance(transform.position, _destination) : 0f;
-
         public Vector3 destination
         {
             get => _destination;

@@ -43,16 +43,10 @@ namespace UnityEngine
         public void SetFloat(string name, float value) => _floats[name] = value;
         public float GetFloat(string name) => _floats.TryGetValue(name, out float v) ? v : 0f;
         public void SetBool(string name, bool value) => _bools[name] = value;
-        public bool GetBool(string name) => _bools.TryGetValue(name, out bool v) && v;
-
         // The controller's data: the state a trigger enters (a trigger missing here enters the state of its own name).
         public Dictionary<string, string> triggerStates = new Dictionary<string, string>();
 
         public void SetTrigger(string name) => Play(triggerStates.TryGetValue(name, out string state) ? state : name);
-
-        public void ResetTrigger(string name)
-        {
-        }
 
         public void Play(string stateName)
         {

@@ -38,18 +38,6 @@ namespace UnityEngine
                 (position.y / Screen.height * 2f - 1f) * h, position.z);
             return transform.position + transform.rotation * local;
         }
-
-        public Vector3 WorldToScreenPoint(Vector3 position)
-        {
-            Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
-            float h = HalfHeight(local.z);
-            if (h == 0f)
-            {
-                return new Vector3(0f, 0f, local.z);
-            }
-            return new Vector3((local.x / (h * Aspect) + 1f) * 0.5f * Screen.width,
-                (local.y / h + 1f) * 0.5f * Screen.height, local.z);
-        }
     }
 
     public static class GUI

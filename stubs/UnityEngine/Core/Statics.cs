@@ -10,7 +10,7 @@ namespace UnityEngine
     public static class Time
     {
         private static double _time, _fixedTime, _unscaled;
-        private static float _delta, _unscaledDelta;
+        private static float _delta;
         private static bool _inFixed;
 
         public static float timeScale { get; set; } = 1f;
@@ -18,8 +18,6 @@ namespace UnityEngine
         public static float fixedDeltaTime { get; set; } = 0.02f;
 
         public static float deltaTime => _inFixed ? fixedDeltaTime : _delta;
-
-        public static float unscaledDeltaTime => _unscaledDelta;
 
         public static float time => (float)timeAsDouble;
 
@@ -31,7 +29,6 @@ namespace UnityEngine
 
         internal static void Advance(float frame)
         {
-            _unscaledDelta = frame;
             _delta = frame * timeScale;
             _unscaled += frame;
             _time += _delta;
@@ -47,7 +44,7 @@ namespace UnityEngine
 
         internal static void Clear()
         {
-            _time = _unscaled = _fixedTime = _delta = _unscaledDelta = 0f;
+            _time = _unscaled = _fixedTime = _delta = 0f;
             _inFixed = false;
             timeScale = 1f;
             fixedDeltaTime = 0.02f;
@@ -79,10 +76,6 @@ namespace UnityEngine
         public static Touch GetTouch(int index) => _touches[index];
 
         public static bool GetKeyUp(KeyCode key) => _up.Contains(key);
-
-        public static bool GetKeyDown(KeyCode key) => false;
-
-        public static bool GetKey(KeyCode key) => false;
 
         public static bool GetMouseButtonDown(int button) => button == 0 && _mouse[0];
 

@@ -38,12 +38,6 @@ namespace UnityEngine.Playables
 
         public event Action<PlayableDirector> stopped;
 
-        public PlayableAsset playableAsset
-        {
-            get => _playableAsset;
-            set => _playableAsset = value;
-        }
-
         public PlayState state { get; private set; }
         public double time { get; set; }
         public double duration => _playableAsset != null ? _playableAsset.duration : 0d;

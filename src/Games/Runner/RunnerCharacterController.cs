@@ -201,20 +201,7 @@ namespace Games.Runner
         {
             Vector2 position;
             bool began, ended;
-
-            if (Input.touchCount > 0)
-            {
-                Touch touch = Input.GetTouch(0);
-                position = touch.position;
-                began = touch.phase == TouchPhase.Began;
-                ended = touch.phase == TouchPhase.Ended;
-            }
-            else
-            {
-                position = Input.mousePosition;
-                began = Input.GetMouseButtonDown(0);
-                ended = Input.GetMouseButtonUp(0);
-            }
+            TouchInput.Read(out position, out began, out ended);
 
             if (began)
             {

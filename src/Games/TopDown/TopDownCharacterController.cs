@@ -122,21 +122,7 @@ namespace Games.TopDown
         {
             Vector2 position;
             bool began, ended;
-
-            if (Input.touchCount > 0)
-            {
-                Touch touch = Input.GetTouch(0);
-                position = touch.position;
-                began = touch.phase == TouchPhase.Began;
-                ended = touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled;
-            }
-            else if (Input.GetMouseButtonDown(0) || Input.GetMouseButton(0) || Input.GetMouseButtonUp(0))
-            {
-                position = Input.mousePosition;
-                began = Input.GetMouseButtonDown(0);
-                ended = Input.GetMouseButtonUp(0);
-            }
-            else
+            if (!TouchInput.Read(out position, out began, out ended))
             {
                 _isSwiping = false;
                 return;

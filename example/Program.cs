@@ -41,6 +41,7 @@ public static class Program
             case "frames": Engine.Frames(int.Parse(arg)); break;
             case "seconds": Engine.Seconds(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); break;
             case "tap": Tap(arg); break;
+            case "type": Type(arg); break;
             case "key": Host.KeyUp((KeyCode)Enum.Parse(typeof(KeyCode), arg)); Engine.Frame(); break;
             case "button": VirtualInput.Press(arg); Engine.Frame(); break;
             case "swipe": Swipe(arg); break;
@@ -82,6 +83,18 @@ public static class Program
             Console.WriteLine("Nothing to tap: " + name);
         else
             item.SimulateClick();
+        Engine.Frame();
+    }
+
+    private static void Type(string arg)
+    {
+        string[] parts = arg.Split(' ', 2);
+        GameObject target = Host.Find(parts[0]);
+        tk2dUITextInput input = target != null ? target.GetComponent<tk2dUITextInput>() : null;
+        if (input == null)
+            Console.WriteLine("No text input: " + parts[0]);
+        else
+            input.Text = parts.Length > 1 ? parts[1] : "";
         Engine.Frame();
     }
 

@@ -18,11 +18,7 @@ public class CustomizationTests : IDisposable
         CharacterCustomizationReturnButton.LevelToReturn = LevelId.Logo;
     }
 
-    private static Wallet Wallet => ProjectContext.Instance.Container.Resolve<Wallet>();
-
     private static string MoneyPopupText => Host.Find("NotEnouthMoney(Clone)").GetComponentInChildren<TextMeshPro>().text;
-
-    private static bool Shown(string name) => Host.Find(name) != null;
 
     private static Transform Anchor(string name) => ActiveChild(Host.Find("CharacterScroll").transform.Find(name));
 
@@ -102,12 +98,12 @@ public class CustomizationTests : IDisposable
         Launch(dir);
         Run("seconds 15", "swipe left", "frames 15", "tap BuyButton", "seconds 0.5");
         Assert.Equal("You need 640 more bolts", MoneyPopupText);
-        Wallet.AddBolts(40);
+        PlayerWallet.AddBolts(40);
         Assert.Equal("You need 600 more bolts", MoneyPopupText);
 
         Run("tap CheatBoltsButton", "seconds 1");
         Assert.False(Popups.IsAnyPopupsOpened);
-        Assert.Equal(10390 - 990, Wallet.Bolts);
+        Assert.Equal(10390 - 990, PlayerWallet.Bolts);
         Assert.True(Shown("ChosenMark"));
         Assert.False(Shown("BuyButton"));
         Assert.True(Host.Find("BuyParticles").GetComponent<ParticleSystem>().isPlaying);
@@ -125,12 +121,12 @@ public class CustomizationTests : IDisposable
     {
         ToChooseCharacter();
         Run("swipe left", "frames 15", "tap BuyButton", "seconds 0.5", "tap CloseButton", "seconds 0.5", "tap CheatBoltsButton");
-        Assert.Equal(10350, Wallet.Bolts);
+        Assert.Equal(10350, PlayerWallet.Bolts);
         Assert.True(Shown("BuyButton"));
         Assert.False(Host.Find("BuyParticles").GetComponent<ParticleSystem>().isPlaying);
 
         Run("tap BuyButton");
-        Assert.Equal(9360, Wallet.Bolts);
+        Assert.Equal(9360, PlayerWallet.Bolts);
         Assert.True(Shown("ChosenMark"));
         Assert.True(Host.Find("BuyParticles").GetComponent<ParticleSystem>().isPlaying);
     }
@@ -163,9 +159,9 @@ public class CustomizationTests : IDisposable
         Assert.Equal("12", Text("AvailableItems"));
 
         CharacterCustomizationItemConfigHolder.Load().Configs.FindAll(item => item.Price == 0).ForEach(item => item.IsBought = true);
-        Wallet.BuyForBolts(Wallet.Bolts);
+        PlayerWallet.BuyForBolts(PlayerWallet.Bolts);
         Assert.False(Shown("AvailableItems"));
-        Wallet.AddBolts(300);
+        PlayerWallet.AddBolts(300);
         Assert.Equal("3", Text("AvailableItems"));
     }
 
@@ -220,7 +216,7 @@ public class CustomizationTests : IDisposable
     {
         ToCustomization("Chest");
         Run("tap BuyButton");
-        Assert.Equal(50, Wallet.Bolts);
+        Assert.Equal(50, PlayerWallet.Bolts);
         Run("tap UnequipButton");
         Assert.Equal("None", Equipped(CharacterCustomizationCategoryType.Chest).EquippedItemName);
         Assert.True(Shown("EquipButton"));

@@ -37,12 +37,12 @@ public class LevelEndTests
         Assert.True(collected > 0);
         Assert.Equal("+ " + collected, Text("Count"));
         Assert.Equal("Run through the room", Text("Target"));
-        int bolts = RunnerTests.Wallet.Bolts;
+        int bolts = PlayerWallet.Bolts;
         Run("tap DoubleButton", "seconds 1.5");
-        Assert.Equal(bolts + collected, RunnerTests.Wallet.Bolts);
+        Assert.Equal(bolts + collected, PlayerWallet.Bolts);
         Assert.Equal("+ " + 2 * collected, Text("Count"));
         Run("tap DoubleButton", "seconds 1.5");
-        Assert.Equal(bolts + collected, RunnerTests.Wallet.Bolts);
+        Assert.Equal(bolts + collected, PlayerWallet.Bolts);
 
         Run("tap CloseButton", "seconds 1");
         Assert.NotNull(Host.Find("Vote(Clone)"));

@@ -4,6 +4,7 @@ using StandIn;
 using TMPro;
 using UnityEngine.SceneManagement;
 using Xunit;
+using Zenject;
 
 /// <summary>Plays the game as the example host joins it; tests use it with `using static Play;`.</summary>
 public static class Play
@@ -32,6 +33,10 @@ public static class Play
     }
 
     public static string SceneName => SceneManager.GetActiveScene().name;
+
+    public static Wallet PlayerWallet => ProjectContext.Instance.Container.Resolve<Wallet>();
+
+    public static bool Shown(string name) => Host.Find(name) != null;
 
     public static PopupManager Popups => Host.Find("Popups").GetComponent<PopupManager>();
 

@@ -13,7 +13,6 @@ public class RunnerTests
 {
     internal static RunnerCharacterController Hero => Host.Find("Character").GetComponent<RunnerCharacterController>();
     internal static RunnerBaseGameController Game => Host.Find("GameController").GetComponent<RunnerBaseGameController>();
-    internal static Wallet Wallet => ProjectContext.Instance.Container.Resolve<Wallet>();
     private static RunnerSpawnService Road => Host.Find("RoadSpawnService").GetComponent<RunnerSpawnService>();
     private static T Scene<T>() => Host.Find("SceneContext").GetComponent<SceneContext>().Container.Resolve<T>();
 
@@ -61,7 +60,7 @@ public class RunnerTests
     public void BoltsGoToWalletAndTarget_SparePartPulsesTheBar_BarFollowsTheFirstTarget()
     {
         Level(1, "PlayButton");
-        int before = Wallet.Bolts;
+        int before = PlayerWallet.Bolts;
         Transform bar = Host.Find("ProgressBar").transform;
         float pulse = 0f;
         Run("tap CloseButton");
@@ -73,7 +72,7 @@ public class RunnerTests
         Run("tap PauseButton", "seconds 0.5");
         float collected = Game.LevelWinConditions[0].SolutionCount;
         Assert.True(collected >= 4);
-        Assert.Equal(before + collected, Wallet.Bolts);
+        Assert.Equal(before + collected, PlayerWallet.Bolts);
         Assert.Equal(collected, Game.CollectedBoltsCountInSession);
         Assert.True(pulse > 1.05f);
         Assert.Equal(collected / 30f, bar.GetComponent<tk2dUIProgressBar>().Value, 3);
@@ -133,10 +132,10 @@ public class RunnerTests
         Level(1, "PlayButton");
         Run("tap CloseButton", "seconds 12");
         Assert.Equal("50", Host.Find("ReviveButton").transform.Find("Cost").GetComponent<TMPro.TextMeshPro>().text);
-        int bolts = Wallet.Bolts;
+        int bolts = PlayerWallet.Bolts;
         float z = Hero.Position.z;
         Run("tap ReviveButton", "seconds 1");
-        Assert.Equal(bolts - 50, Wallet.Bolts);
+        Assert.Equal(bolts - 50, PlayerWallet.Bolts);
         Assert.Null(Host.Find("SaveMe(Clone)"));
         Assert.True(Hero.Position.z > z + 5f);
         Run("seconds 2");

@@ -14,8 +14,6 @@ public class ServicesTests
 {
     private static T Project<T>() => ProjectContext.Instance.Container.Resolve<T>();
 
-    private static bool Shown(string name) => Host.Find(name) != null;
-
     /// <summary>Opens the vote popup as PopupWin does after a win that leaves CurrentLevel at 3; counts its close callback.</summary>
     private static Func<int> OpenVote()
     {
@@ -86,9 +84,9 @@ public class ServicesTests
     public void RewardedAdForFreeBoltsGrowsTheWalletBy100()
     {
         ToChooseCharacter();
-        int bolts = Project<Wallet>().Bolts;
+        int bolts = PlayerWallet.Bolts;
         Run("tap FreeBoltsButton", "frames 1");
-        Assert.Equal(bolts + 100, Project<Wallet>().Bolts);
+        Assert.Equal(bolts + 100, PlayerWallet.Bolts);
     }
 
     [Fact]
@@ -98,12 +96,12 @@ public class ServicesTests
         Assert.Equal("0.99", Text("Price"));
         Assert.False(Shown("Screen"));
         Assert.False(Shown("RestoreButton"));
-        int bolts = Project<Wallet>().Bolts;
+        int bolts = PlayerWallet.Bolts;
         Host.Find("NoAdsButton").GetComponent<tk2dUIItem>().SimulateClick();
         Assert.Equal("Connecting to Google Play...", Host.Find("Screen").transform.Find("Label").GetComponent<TMPro.TextMeshPro>().text);
         Run("tap BuyBoltsButton", "frames 1");
         Assert.False(Shown("Screen"));
-        Assert.Equal(bolts, Project<Wallet>().Bolts);
+        Assert.Equal(bolts, PlayerWallet.Bolts);
         Assert.False(((NonConcumableProductData)Project<InAppDictionary>().GetObject(InAppProduct.NoAds)).IsPurchased.Value);
         Assert.False(AdvertismentController.Instance.AdsDisabled);
     }
@@ -165,7 +163,7 @@ public class ServicesTests
     public void RewardReachesOnlyTheListenerOfItsTag_AnyLetterCase()
     {
         ToChooseCharacter();
-        Wallet wallet = Project<Wallet>();
+        Wallet wallet = PlayerWallet;
         int bolts = wallet.Bolts;
         AdvertismentController.Instance.Show(AdType.Rewarded, "Gameplay.DoubleProfit");
         AdvertismentController.Instance.Show(AdType.Rewarded, "Gameplay.RevivePlayer");

@@ -20,8 +20,6 @@ public class SettingsTests
 
     private static float Volume => Music.GetComponent<AudioSource>().volume;
 
-    private static bool Shown(string name) => Host.Find(name) != null;
-
     private static Color32 Tint(string name) => Host.Find(name).GetComponent<tk2dSprite>().color;
 
     private static void EndGame(PopupId popup) => Popups.ShowPopup(popup, null, 0, new List<WinCondition> { new WinCondition() });
@@ -130,7 +128,7 @@ public class SettingsTests
     public void BoltsCounterCountsOverASecondAndStepsByOneAtOnce()
     {
         ToChooseCharacter();
-        Wallet wallet = ProjectContext.Instance.Container.Resolve<Wallet>();
+        Wallet wallet = PlayerWallet;
         Assert.Equal("350", Text("BoltsCounter"));
         wallet.AddBolts(1);
         Assert.Equal("351", Text("BoltsCounter"));

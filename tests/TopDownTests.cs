@@ -61,7 +61,7 @@ public class TopDownTests
         Assert.Equal("Seconds played 30/30", Text("Target2"));
         Run("tap ReviveButton", "seconds 1");
         Assert.Null(Host.Find("SaveMe(Clone)"));
-        Assert.Equal(300, ProjectContext.Instance.Container.Resolve<Wallet>().Bolts);
+        Assert.Equal(300, PlayerWallet.Bolts);
         Assert.Equal("Seconds played 30/90", Text("Target2"));
         Run("swipe right", "seconds 1");
         Assert.True(Character.x > Host.Find("PlayerPivot").transform.position.x + 2f);

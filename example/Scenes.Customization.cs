@@ -36,6 +36,12 @@ public static partial class Scenes
             new[] { "NoLick", "Simka", "Verta" }.Select(name => Resources.Load<CharacterScrollItem>("CharacterCustomization/Characters/" + name)).ToArray());
     }
 
+    /// <summary>The chosen character's prefab (the carousel's) under the parent, wearing its saved items once the scene context injects it.</summary>
+    private static Transform ChosenCharacter(Transform parent)
+    {
+        return Object.Instantiate(Resources.Load<CharacterScrollItem>("CharacterCustomization/Characters/" + GameSettings.CurrentRunnerCharacter), parent).transform;
+    }
+
     /// <summary>The level progress panel: background, progress bar with its label, and the strip of fixing items.</summary>
     private static void LevelProgress()
     {

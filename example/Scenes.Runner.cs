@@ -1,4 +1,4 @@
-// The runner levels: the streamed road (EllipsoidRunner), the room runs (Room_Runner, RoomDark), their play buttons in ChooseCharacter.
+// The runner levels: the streamed road (EllipsoidRunner), the room runs (Room_Runner, RoomDark), and ChooseCharacter's play button.
 using System;
 using Games;
 using Games.Runner;
@@ -67,6 +67,7 @@ public static partial class Scenes
         GameObject character = Make("Character");
         character.tag = "RunnerPlayer";
         Add<BoxCollider>(character, "m_Size", new Vector3(0.8f, 2f, 0.8f), "m_Center", Vector3.up).isTrigger = true;
+        ChosenCharacter(character.transform);
         Bind(Add<RunnerCharacterController>(character, "_cameraRig", rig));
         Add<RunnerCameraFollow>(camera.gameObject, "_catchedTR", camera, "_target", character.transform);
 
@@ -91,12 +92,12 @@ public static partial class Scenes
         return controller;
     }
 
-    /// <summary>Plays a runner scene from character choice (the level played is the current level).</summary>
+    /// <summary>Plays the saved current level from character choice, in the scene its data names (none once the game is complete).</summary>
     [Extra(nameof(ChooseCharacter))]
-    private static void RunnerPlayButtons()
+    private static void PlayButton()
     {
-        Make<LevelChangerButton>("PlayButton", null, "_levelId", LevelId.EllipsoidRunner);
-        Make<LevelChangerButton>("RoomRunPlayButton", null, "_levelId", LevelId.Room_Runner);
-        Make<LevelChangerButton>("RoomDarkPlayButton", null, "_levelId", LevelId.RoomDark);
+        Level level = LevelsDictionary.Load().Levels.Find(config => config.LevelNumber == GameSettings.CurrentLevel);
+        if (level != null)
+            Make<LevelChangerButton>("PlayButton", null, "_levelId", level.LevelScene);
     }
 }

@@ -1,4 +1,4 @@
-// The top-down room level (Room_TopDown) and its play button in ChooseCharacter.
+// The top-down room level (Room_TopDown).
 using Games.Runner;
 using Games.TopDown;
 using TMPro;
@@ -8,8 +8,8 @@ using Zenject;
 
 public static partial class Scenes
 {
-    /// <summary>The room: the game controller places the level prefab under "Level"; the character walks
-    /// there, its camera hanging behind "CameraPivot"; the HUD shows the targets.</summary>
+    /// <summary>The room: the game controller places the level prefab under "Level"; the chosen character walks
+    /// there, its camera hanging behind "CameraPivot"; the HUD shows the targets and the pause button.</summary>
     [Scene]
     private static void Room_TopDown()
     {
@@ -21,11 +21,7 @@ public static partial class Scenes
 
         GameObject character = Make("Character");
         Add<BoxCollider>(character, "m_Size", new Vector3(1f, 2f, 1f), "m_Center", Vector3.up);
-        Transform model = Make("Model", character.transform).transform;
-        Transform bone = model;
-        foreach (string name in new[] { "Hips", "Spine", "Chest", "Head" })
-            bone = Make(name, bone).transform;
-        Add<CharacterCustomizationItemLoader>(model.gameObject, "_character", RunnerCharacterID.NoLick, "_characterAnimator", Add<Animator>(model.gameObject));
+        Transform model = ChosenCharacter(character.transform);
         Transform pivot = Make("CameraPivot", character.transform).transform;
         pivot.rotation = Quaternion.Euler(45f, 0f, 0f);
         Make<Camera>("Camera", pivot).transform.localPosition = new Vector3(0f, 0f, -10f);
@@ -33,13 +29,10 @@ public static partial class Scenes
         Add<TopDownCharacterCollisionChecker>(character);
 
         Bind(Make<RoomTopDownGameController>("GameController", null, "_levelSetupPoint", Make("Level").transform));
-    }
-
-    /// <summary>Plays the room level from character choice (set the current level to its number first).</summary>
-    [Extra(nameof(ChooseCharacter))]
-    private static void TopDownPlayButton()
-    {
-        Make<LevelChangerButton>("TopDownPlayButton", null, "_levelId", LevelId.Room_TopDown);
+        GameObject pause = Make("PauseButton");
+        Add<RunnerPauseButton>(pause);
+        Add<PopupOpenButton>(pause, "_popupId", PopupId.Pause);
+        Extras(nameof(Room_TopDown));
     }
 }
 

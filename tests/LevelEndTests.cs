@@ -14,7 +14,7 @@ public class LevelEndTests
     [Fact]
     public void RoomRunCountsTheWayAlongTheSplineAndWinsAtItsLengthLessFinishAnd2()
     {
-        Level(2, "RoomRunPlayButton");
+        Level(2);
         Assert.Equal("Run through the room 0/48", Text("Target1"));
         int wins = 0;
         Game.OnWin += () => wins++;
@@ -31,7 +31,7 @@ public class LevelEndTests
     [Fact]
     public void WinPopupDoublesBoltsOnce_ItsCloseAtLevel3OpensTheVote_RatingLoadsTheNextScene()
     {
-        Level(2, "RoomRunPlayButton");
+        Level(2);
         Run("tap CloseButton", "seconds 8.5");
         int collected = Game.CollectedBoltsCountInSession;
         Assert.True(collected > 0);
@@ -52,9 +52,20 @@ public class LevelEndTests
     }
 
     [Fact]
+    public void AfterClosingWinThePlayButtonPlaysTheNextLevelInItsScene()
+    {
+        Level(1);
+        Run("tap CloseButton", "seconds 0.3", "tap WinRunnerCheat", "seconds 2.5", "tap CloseButton", "seconds 3");
+        Assert.Equal("ChooseCharacter", SceneName);
+        Run("tap PlayButton", "seconds 2");
+        Assert.Equal("Room_Runner", SceneName);
+        Assert.Equal("Run through the room 0/48", Text("Target1"));
+    }
+
+    [Fact]
     public void NextLevelButtonLoadsTheNextLevelsScene()
     {
-        Level(1, "PlayButton");
+        Level(1);
         Run("tap CloseButton", "seconds 0.3", "tap WinRunnerCheat", "seconds 2.5", "tap NextLevelButton", "seconds 2");
         Assert.Equal("Room_Runner", SceneName);
         Assert.Equal(2, GameSettings.CurrentLevel);
@@ -64,7 +75,7 @@ public class LevelEndTests
     [Fact]
     public void FinishCutSceneLevelWinPlaysItInRoomRunnerWithTheHudOff_ThenChooseCharacter_BlockItemFixed()
     {
-        Level(5, "RoomRunPlayButton");
+        Level(5);
         Run("tap CloseButton", "seconds 2", "tap WinRunnerCheat", "seconds 2.5");
         Run("tap NextLevelButton");
         Assert.True(LevelsDictionary.Load().FixingItemsConfigs[0].JustFixed);
@@ -81,7 +92,7 @@ public class LevelEndTests
     [Fact]
     public void ScanLevelOpensTheScanPopupInsteadOfWin()
     {
-        Level(6, "RoomDarkPlayButton");
+        Level(6);
         Run("tap CloseButton", "seconds 0.3", "tap WinRunnerCheat", "seconds 2.5");
         Assert.NotNull(Host.Find("Scan(Clone)"));
         Assert.Equal(Host.Find("ScanPivot").transform.position, Host.Find("ScanCamera").transform.position);
@@ -92,7 +103,7 @@ public class LevelEndTests
     [Fact]
     public void PreIntroPlaysUnderStart_IntroAfterIt_TheTimelinesActivationStartsTheCharacter()
     {
-        Level(5, "RoomRunPlayButton");
+        Level(5);
         Assert.Equal(PlayState.Playing, Director.state);
         Assert.Equal(5d, Director.duration);
         Run("tap CloseButton", "seconds 1");
@@ -106,7 +117,7 @@ public class LevelEndTests
     [Fact]
     public void CustomizationReturnButtonLoadsTheCurrentLevelsScene()
     {
-        Level(2, "RoomRunPlayButton");
+        Level(2);
         Run("tap CloseButton", "seconds 0.3", "tap CustomizationButton", "seconds 2");
         Assert.Equal("CharacterCustomization", SceneName);
         GameSettings.CurrentLevel = 6;

@@ -18,10 +18,11 @@ public static class Play
         Program.Start();
     }
 
-    /// <summary>A first launch run past the intro, standing in ChooseCharacter.</summary>
-    public static void ToChooseCharacter()
+    /// <summary>A first launch run past the intro, standing in ChooseCharacter, with the current level saved before it is built.</summary>
+    public static void ToChooseCharacter(int level = 1)
     {
         Launch(NewDir());
+        GameSettings.CurrentLevel = level;
         Run("seconds 15");
         Assert.Equal("ChooseCharacter", SceneName);
     }

@@ -16,12 +16,11 @@ public class RunnerTests
     private static RunnerSpawnService Road => Host.Find("RoadSpawnService").GetComponent<RunnerSpawnService>();
     private static T Scene<T>() => Host.Find("SceneContext").GetComponent<SceneContext>().Container.Resolve<T>();
 
-    /// <summary>Sets the current level and plays it from ChooseCharacter's button: the Start popup is up.</summary>
-    internal static void Level(int level, string button)
+    /// <summary>Saves the current level and plays it from ChooseCharacter's play button: the Start popup is up.</summary>
+    internal static void Level(int level)
     {
-        ToChooseCharacter();
-        GameSettings.CurrentLevel = level;
-        Run("tap " + button, "seconds 2");
+        ToChooseCharacter(level);
+        Run("tap PlayButton", "seconds 2");
         Assert.NotNull(Host.Find("Start(Clone)"));
     }
 
@@ -31,7 +30,7 @@ public class RunnerTests
     [Fact]
     public void StartPopupHoldsTheRun_ChunksComeAheadAndPassedOnesAreReused_DifficultyRisesToMax()
     {
-        Level(1, "PlayButton");
+        Level(1);
         Assert.Equal("Collect 30 bolts 0/30", Text("Goal1"));
         Assert.Equal("Collect 30 bolts 0/30", Text("Target1"));
         RunnerDifficultyController difficulty = Scene<RunnerDifficultyController>();
@@ -57,17 +56,19 @@ public class RunnerTests
     }
 
     [Fact]
-    public void BoltsGoToWalletAndTarget_SparePartPulsesTheBar_BarFollowsTheFirstTarget()
+    public void BoltsGoToWalletAndTarget_SparePartPulsesTheBarAndDoesNotBlinkIt_BarFollowsTheFirstTarget()
     {
-        Level(1, "PlayButton");
+        Level(1);
         int before = PlayerWallet.Bolts;
         Transform bar = Host.Find("ProgressBar").transform;
         float pulse = 0f;
+        float alpha = 1f;
         Run("tap CloseButton");
         for (int i = 0; i < 150; i++)
         {
             Run("frames 1");
             pulse = Math.Max(pulse, bar.localScale.x);
+            alpha = Math.Min(alpha, Host.Find("Fill").GetComponent<tk2dBaseSprite>().color.a);
         }
         Run("tap PauseButton", "seconds 0.5");
         float collected = Game.LevelWinConditions[0].SolutionCount;
@@ -75,13 +76,29 @@ public class RunnerTests
         Assert.Equal(before + collected, PlayerWallet.Bolts);
         Assert.Equal(collected, Game.CollectedBoltsCountInSession);
         Assert.True(pulse > 1.05f);
+        Assert.Equal(1f, alpha);
         Assert.Equal(collected / 30f, bar.GetComponent<tk2dUIProgressBar>().Value, 3);
+    }
+
+    [Fact]
+    public void ASparePartLeftOnTheRoadBlinksTheBar()
+    {
+        Level(1);
+        tk2dBaseSprite fill = Host.Find("Fill").GetComponent<tk2dBaseSprite>();
+        float alpha = 1f;
+        Run("tap CloseButton", "seconds 0.3", "swipe left");
+        for (int i = 0; i < 200; i++)
+        {
+            Run("frames 1");
+            alpha = Math.Min(alpha, fill.color.a);
+        }
+        Assert.True(alpha < 0.5f);
     }
 
     [Fact]
     public void NotifierWakesMoverAndSign_BarrierHitLosesTheRun()
     {
-        Level(1, "PlayButton");
+        Level(1);
         Run("tap CloseButton", "seconds 11.1");
         Assert.True(InFirstBarrier("Sign").GetComponent<Animation>().isPlaying);
         Assert.True(InFirstBarrier("FirerG (3)").localPosition.z < 18f);
@@ -96,7 +113,7 @@ public class RunnerTests
     [Fact]
     public void BomberFliesAheadAndBombsThePlayersLane_ItsFireFacesTheBillboardCamera_ABombLoses()
     {
-        Level(4, "PlayButton");
+        Level(4);
         Run("tap CloseButton", "seconds 0.3", "swipe right", "seconds 2.2");
         Transform ship = Host.Find("Ship").transform;
         Assert.True(ship.position.z - Hero.Position.z > 10f);
@@ -111,7 +128,7 @@ public class RunnerTests
     [Fact]
     public void WinWaitsForTheGround_ThenLevelUpAndWinPopupWithBolts()
     {
-        Level(1, "PlayButton");
+        Level(1);
         int wins = 0;
         Game.OnWin += () => wins++;
         Run("tap CloseButton", "seconds 1", "swipe up", "tap WinRunnerCheat");
@@ -129,7 +146,7 @@ public class RunnerTests
     [Fact]
     public void SaveMeRevivesFor50Then150_ClosingItShowsLose_LoseClosesToChooseCharacter()
     {
-        Level(1, "PlayButton");
+        Level(1);
         Run("tap CloseButton", "seconds 12");
         Assert.Equal("50", Host.Find("ReviveButton").transform.Find("Cost").GetComponent<TMPro.TextMeshPro>().text);
         int bolts = PlayerWallet.Bolts;
@@ -150,7 +167,7 @@ public class RunnerTests
     [Fact]
     public void OneLosePerRun_NoWinAfterIt_CountdownEndShowsLoseOnce()
     {
-        Level(1, "PlayButton");
+        Level(1);
         int loses = 0;
         Game.OnLose += () => loses++;
         Run("tap CloseButton", "seconds 12", "tap WinRunnerCheat", "seconds 6");
@@ -163,7 +180,7 @@ public class RunnerTests
     [Fact]
     public void PauseStopsTheRunAndTheMoverUnderThePopup_ClosingGoesOn()
     {
-        Level(1, "PlayButton");
+        Level(1);
         Run("tap CloseButton", "seconds 11.1", "tap PauseButton", "seconds 0.3");
         Transform mover = InFirstBarrier("FirerG (3)");
         float hero = Hero.Position.z, moved = mover.position.z;
@@ -179,7 +196,7 @@ public class RunnerTests
     [Fact]
     public void Looks_RoadTiledBySplineLength_EffectPlaysForTheMover_ScreenOffsetShifts_ThemeApplied()
     {
-        Level(1, "PlayButton");
+        Level(1);
         Assert.Equal("Day", Scene<ThemeConfigHolder>().CurrentTheme);
         Material road = Road.SpawnedItems[0].transform.Find("Road").GetComponent<MeshRenderer>().material;
         Assert.Equal(20f, road.GetTextureScale("_MainTex").y, 2);
@@ -194,11 +211,12 @@ public class RunnerTests
         Assert.Null(Host.Find("SaveMe(Clone)"));
     }
 
+    /// <summary>Level 6 off the bolts' lane, jumping the room bomber's bomb.</summary>
     [Fact]
     public void NoWinUntilEveryTargetPasses()
     {
-        Level(6, "RoomDarkPlayButton");
-        Run("tap CloseButton", "seconds 0.3", "swipe left", "seconds 8");
+        Level(6);
+        Run("tap CloseButton", "seconds 0.3", "swipe left", "seconds 2.9", "swipe up", "seconds 5");
         Assert.True(Game.LevelWinConditions[0].Passed);
         Assert.False(Game.LevelWinConditions[1].Passed);
         Assert.Equal(6, GameSettings.CurrentLevel);

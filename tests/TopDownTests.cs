@@ -10,18 +10,17 @@ public class TopDownTests
 {
     private static Vector3 Character => Host.Find("Character").transform.position;
 
-    /// <summary>From ChooseCharacter at level 3, the room's play button loads the room.</summary>
+    /// <summary>From ChooseCharacter at level 3, the play button loads the room.</summary>
     private static void ToRoom()
     {
-        GameSettings.CurrentLevel = 3;
-        Run("tap TopDownPlayButton", "seconds 3");
+        Run("tap PlayButton", "seconds 3");
         Assert.Equal("Room_TopDown", SceneName);
     }
 
     [Fact]
     public void RoomPlacedAndTargetsShown_TheCharacterWaitsForTheStartPopupToClose()
     {
-        ToChooseCharacter();
+        ToChooseCharacter(3);
         ToRoom();
         Vector3 pivot = Host.Find("PlayerPivot").transform.position;
         Assert.Equal(pivot, Character);
@@ -37,7 +36,7 @@ public class TopDownTests
     [Fact]
     public void WalkingIntoItemsHidesAndCountsThem_CollectingAllWinsWithTheWinPopup()
     {
-        ToChooseCharacter();
+        ToChooseCharacter(3);
         ToRoom();
         Run("tap CloseButton", "seconds 0.5", "swipe right", "seconds 1");
         Assert.Null(Host.Find("Gear"));
@@ -54,7 +53,7 @@ public class TopDownTests
     [Fact]
     public void TimeRunsOutToTheSaveMePopup_RevivingForBoltsExtendsTheTime()
     {
-        ToChooseCharacter();
+        ToChooseCharacter(3);
         ToRoom();
         Run("tap CloseButton", "seconds 31");
         Assert.NotNull(Host.Find("SaveMe(Clone)"));
@@ -70,7 +69,7 @@ public class TopDownTests
     [Fact]
     public void ReplayAfterALossStartsTheTargetsFromZero()
     {
-        ToChooseCharacter();
+        ToChooseCharacter(3);
         ToRoom();
         Run("tap CloseButton", "seconds 31", "tap CloseButton", "seconds 1", "tap CloseButton", "seconds 3");
         Assert.Equal("ChooseCharacter", SceneName);
@@ -81,7 +80,7 @@ public class TopDownTests
     [Fact]
     public void OutfitItemsOnTheRoomCharacterAreScaledForTheRoom()
     {
-        ToChooseCharacter();
+        ToChooseCharacter(3);
         foreach (CharacterCustomizationItemConfig item in CharacterCustomizationItemConfigHolder.Load().Configs
             .Where(c => c.Character == RunnerCharacterID.NoLick && (c.Name == "Cap" || c.Name == "Vest")))
             GameSettings.GetEquippedItem(item.Character, item.Category).Equip(item);
@@ -93,7 +92,7 @@ public class TopDownTests
     [Fact]
     public void TimerCountsOnlyTimeUnderControl_AndFailsAtTheLimit()
     {
-        ToChooseCharacter();
+        ToChooseCharacter(3);
         ToRoom();
         Run("seconds 5");
         Assert.Equal("Seconds played 0/30", Text("Target2"));
@@ -108,7 +107,7 @@ public class TopDownTests
     [Fact]
     public void ReviveGivesSixtySecondsMore_ThenTheTimerFailsAgain()
     {
-        ToChooseCharacter();
+        ToChooseCharacter(3);
         ToRoom();
         Run("tap CloseButton", "seconds 31", "tap ReviveButton", "seconds 59.5");
         Assert.False(Popups.IsAnyPopupsOpened);

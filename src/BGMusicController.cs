@@ -23,7 +23,7 @@ public class BGMusicController : MonoBehaviour
 		}
 		else
 		{
-			SoundManager.PlaySound(_bgMusic[0], "bgmusic");
+			SoundManager.PlaySound(_bgMusic[0], "bgmusic", soundGroup: SoundGroup.music);
 		}
 	}
 
@@ -35,6 +35,6 @@ public class BGMusicController : MonoBehaviour
 		SoundManager.PlaySound(cachedMusic, "bgmusic", () =>
 		{
 			PlayBgMusic();
-		}, false);
+		}, false, soundGroup: SoundGroup.music);
 	}
 }

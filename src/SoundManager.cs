@@ -223,9 +223,9 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
         }
             }
 
-    public static void PlaySound(string key, string tagToStop = "", System.Action callback = null, bool isLoop = false, bool dontDestroyOnLoad = false)
+    public static void PlaySound(string key, string tagToStop = "", System.Action callback = null, bool isLoop = false, bool dontDestroyOnLoad = false, SoundGroup soundGroup = SoundGroup.sound)
     {
-        PlaySound(key, SoundGroup.sound, tagToStop, isLoop, dontDestroyOnLoad, callback);
+        PlaySound(key, soundGroup, tagToStop, isLoop, dontDestroyOnLoad, callback);
     }
 
     public static void PlaySoundLocalized(string key, string tagToStop = "", System.Action callback = null)

@@ -89,16 +89,17 @@ public class SettingsTests
         float full = Volume;
         Run("tap SoundButton");
         Assert.True(Shown("SoundOff"));
-        Assert.Equal(0f, Volume);
+        Assert.Equal(full, Volume);
         Run("tap SoundButton", "tap MusicButton");
         Assert.False(Shown("SoundOff"));
-        Assert.Equal(full, Volume);
+        Assert.Equal(0f, Volume);
         Assert.True(Shown("MusicOff"));
 
         Launch(dir);
         Run("seconds 4");
         Assert.True(Shown("MusicOff"));
         Assert.False(Shown("SoundOff"));
+        Assert.Equal(0f, Volume);
     }
 
     [Fact]

@@ -5,7 +5,8 @@ using TMPro;
 using UnityEngine;
 
 /// <summary>
-/// Writes the localized text of _key into every label, now and on each language change.
+/// Writes the localized text of _key and the language's font into every label, now and on each
+/// language change.
 /// </summary>
 public class LocalizationLabel : MonoBehaviour
 {
@@ -14,13 +15,21 @@ public class LocalizationLabel : MonoBehaviour
 
     private void OnEnable()
     {
+        LocalizationController.OnFontChange += SetFont;
         LocalizationController.OnLocalizationChange += SetLabel;
+        SetFont(LocalizationController.Font);
         SetLabel(LocalizationController.CurrentLanguageCode);
     }
 
     private void OnDisable()
     {
+        LocalizationController.OnFontChange -= SetFont;
         LocalizationController.OnLocalizationChange -= SetLabel;
+    }
+
+    private void SetFont(TMP_FontAsset font)
+    {
+        _labels.ForEach(a => a.font = font);
     }
 
     protected virtual void SetLabel(string languageCode)

@@ -103,6 +103,16 @@ public class SettingsTests
     }
 
     [Fact]
+    public void LabelsTakeTheFontOfTheLanguage()
+    {
+        ToChooseCharacter();
+        Run("tap Language_ar");
+        Assert.Equal("ArialAR SDF", Host.Find("Settings").GetComponent<TMPro.TextMeshPro>().font.name);
+        Run("tap Language_en");
+        Assert.Equal("GeorgianBrush SDF", Host.Find("Settings").GetComponent<TMPro.TextMeshPro>().font.name);
+    }
+
+    [Fact]
     public void LanguageButtonSwitchesTextsSpriteFontAndHighlight_TheChoiceStays()
     {
         string dir = NewDir();

@@ -37,8 +37,9 @@ namespace Advertisment.Additional
 
             _muted = false;
             SoundManager.ChangeSoundVolume(SoundKeyType.tag, string.Empty, 1f, 0.1f);
-            // Ads are shown from popups, and PopupManager keeps the music at half while a popup is open.
-            SoundManager.ChangeSoundVolume(SoundKeyType.tag, MusicTag, 0.5f, 0.1f);
+            // PopupManager keeps the music at half while a popup is open.
+            PopupManager popups = UnityEngine.Object.FindObjectOfType<PopupManager>();
+            SoundManager.ChangeSoundVolume(SoundKeyType.tag, MusicTag, popups != null && popups.IsAnyPopupsOpened ? 0.5f : 1f, 0.1f);
         }
     }
 }

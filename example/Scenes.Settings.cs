@@ -1,4 +1,4 @@
-// ChooseCharacter's settings and readouts: sound and music switches, language buttons, bolts counter, FPS, music, high-end effects.
+// ChooseCharacter's settings and readouts: sound and music switches, language buttons, bolts counter, FPS, music (also the levels'), high-end effects.
 using TMPro;
 using UnityEngine;
 
@@ -32,10 +32,17 @@ public static partial class Scenes
         Add<WalletBoltVisualizer>(bolts, "_visualizer", Add<TextMeshPro>(bolts));
         GameObject fps = Make("FPS");
         Add<HudFPSVisualizer>(fps, "_fpsVisualizer", Add<TextMeshPro>(fps));
-        Make<BGMusicController>("BGMusic", null, "_bgMusic", new[] { "music_1", "music_2", "music_3" });
+        Music();
         Add<ParticleSystem>(Make<HighEndDeviceElement>("Sparks").gameObject);
         Add<ParticleSystem>(Make<HighEndDeviceElement>("Fog").gameObject);
     }
+
+    [Extra("EllipsoidRunner")] private static void EllipsoidRunnerMusic() => Music();
+    [Extra("Room_Runner")] private static void RoomRunnerMusic() => Music();
+    [Extra("RoomDark")] private static void RoomDarkMusic() => Music();
+    [Extra("Room_TopDown")] private static void TopDownMusic() => Music();
+
+    private static void Music() => Make<BGMusicController>("BGMusic", null, "_bgMusic", new[] { "music_1", "music_2", "music_3" });
 
     /// <summary>A sound group switch with its off-sprite, shown while the group is off.</summary>
     private static void Switch(string name, string offName, SoundGroup group, Transform parent)

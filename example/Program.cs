@@ -79,8 +79,11 @@ public static class Program
     {
         GameObject target = Host.Find(name);
         tk2dUIItem item = target != null ? target.GetComponent<tk2dUIItem>() : null;
+        GameObject blocker = item != null ? Host.Blocker(target) : null;
         if (item == null)
             Console.WriteLine("Nothing to tap: " + name);
+        else if (blocker != null)
+            Console.WriteLine("Tap on " + name + " blocked by " + blocker.name);
         else
             item.SimulateClick();
         Engine.Frame();

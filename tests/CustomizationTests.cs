@@ -101,7 +101,8 @@ public class CustomizationTests : IDisposable
         PlayerWallet.AddBolts(40);
         Assert.Equal("You need 600 more bolts", MoneyPopupText);
 
-        Run("tap CheatBoltsButton", "seconds 1");
+        PlayerWallet.AddBolts(10000);
+        Run("seconds 1");
         Assert.False(Popups.IsAnyPopupsOpened);
         Assert.Equal(10390 - 990, PlayerWallet.Bolts);
         Assert.True(Shown("ChosenMark"));

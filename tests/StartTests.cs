@@ -101,6 +101,16 @@ public class StartTests
     }
 
     [Fact]
+    public void TapBehindTheOpenPopupIsBlockedByItsDimmer()
+    {
+        ToChooseCharacter();
+        Run("tap PopupButton", "seconds 0.3", "tap ReloadButton", "seconds 0.3");
+        Assert.Null(Host.Find("LeftDoor"));
+        Run("tap CloseButton", "seconds 0.3", "tap ReloadButton", "seconds 0.3");
+        Assert.NotNull(Host.Find("LeftDoor"));
+    }
+
+    [Fact]
     public void SecondPopupHidesTheFirst_ClosingItShowsTheFirstAgain()
     {
         ToChooseCharacter();
@@ -121,7 +131,9 @@ public class StartTests
     public void BackKeyClosesTheTopPopupThenAsksToCloseTheApp()
     {
         ToChooseCharacter();
-        Run("tap PopupButton", "seconds 0.3", "tap PopupButton", "seconds 0.5", "key Escape", "seconds 0.5");
+        Run("tap PopupButton", "seconds 0.3");
+        Popups.ShowPopup(PopupId.GameComplete);
+        Run("seconds 0.5", "key Escape", "seconds 0.5");
         Assert.True(Popups.IsAnyPopupsOpened);
         Run("key Escape", "seconds 0.5");
         Assert.False(Popups.IsAnyPopupsOpened);
@@ -164,12 +176,13 @@ public class StartTests
     {
         ToChooseCharacter();
         GameSettings.CurrentLevel = 4;
-        Run("tap PopupButton", "seconds 0.3", "tap ResetProgressButton");
+        Run("tap ResetProgressButton");
         Assert.Equal("Start again from level 1?", Dialogs.Open.Message);
         Run("dialog 1", "seconds 1");
         Assert.Equal(4, GameSettings.CurrentLevel);
-        Assert.True(Popups.IsAnyPopupsOpened);
-        Run("tap ResetProgressButton", "dialog 0", "seconds 1");
+        Run("tap ResetProgressButton");
+        Popups.ShowPopup(PopupId.GameComplete);
+        Run("dialog 0", "seconds 1");
         Assert.Equal(1, GameSettings.CurrentLevel);
         Assert.False(Popups.IsAnyPopupsOpened);
     }

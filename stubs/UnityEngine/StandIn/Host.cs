@@ -42,6 +42,12 @@ namespace StandIn
 
         public static GameObject Find(string name) => Engine.Live().FirstOrDefault(go => go.name == name && go.activeInHierarchy);
 
+        /// <summary>What stops a touch on the object, as Unity's UI cameras meet colliders: an enabled collider on or under a camera
+        /// covers that camera's view, in front of all but the objects under the camera's root (a popup layer's own popups).</summary>
+        public static GameObject Blocker(GameObject target) => Engine.Live().Where(go => go.activeInHierarchy)
+            .SelectMany(go => go.GetComponents<Collider>()).FirstOrDefault(c => c.enabled && c.GetComponentInParent<Camera>() != null
+                && !target.transform.IsChildOf(c.GetComponentInParent<Camera>().transform.root))?.gameObject;
+
         public static string Dump()
         {
             var text = new StringBuilder();

@@ -101,17 +101,21 @@ public static class Program
         Engine.Frame();
     }
 
-    private static void Swipe(string direction)
+    /// <summary>"left|right|up [seconds [start height 0..1]]": a flick of two frames from mid-screen unless told.</summary>
+    private static void Swipe(string arg)
     {
-        Vector2 from = new Vector2(Screen.width / 2f, Screen.height / 2f);
-        Vector2 way = direction == "left" ? new Vector2(-Screen.width * 0.4f, 0)
-            : direction == "right" ? new Vector2(Screen.width * 0.4f, 0) : new Vector2(0, Screen.height * 0.3f);
-        TouchPhase[] phases = { TouchPhase.Began, TouchPhase.Moved, TouchPhase.Ended };
-        for (int i = 0; i < phases.Length; i++)
+        string[] a = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        float seconds = a.Length > 1 ? float.Parse(a[1], System.Globalization.CultureInfo.InvariantCulture) : 0f;
+        float height = a.Length > 2 ? float.Parse(a[2], System.Globalization.CultureInfo.InvariantCulture) : 0.5f;
+        int steps = Math.Max(2, (int)Math.Round(seconds / Engine.FrameTime));
+        Vector2 from = new Vector2(Screen.width / 2f, Screen.height * height);
+        Vector2 way = a[0] == "left" ? new Vector2(-Screen.width * 0.4f, 0)
+            : a[0] == "right" ? new Vector2(Screen.width * 0.4f, 0) : new Vector2(0, Screen.height * 0.3f);
+        for (int i = 0; i <= steps; i++)
         {
-            Vector2 at = from + way * (i / 2f);
-            Host.Touches(new Touch { fingerId = 0, position = at, phase = phases[i] });
-            Host.Mouse(at, i == 0, i < 2, i == 2);
+            Vector2 at = from + way * ((float)i / steps);
+            Host.Touches(new Touch { fingerId = 0, position = at, phase = i == 0 ? TouchPhase.Began : i < steps ? TouchPhase.Moved : TouchPhase.Ended });
+            Host.Mouse(at, i == 0, i < steps, i == steps);
             Engine.Frame();
         }
     }

@@ -40,7 +40,7 @@ namespace TMPro
 
         public string Describe()
         {
-            return string.IsNullOrEmpty(_text) || _color.a <= 0f ? null : _text;
+            return string.IsNullOrEmpty(_text) || _color.a <= 0f ? null : _font == null ? _text : _text + " | font " + _font.name;
         }
     }
 }

@@ -1,5 +1,6 @@
-// Stand-in for UnityEngine.Camera, GUI and Gizmos: plain screen/world mapping; nothing is drawn.
+// Stand-in for UnityEngine.Camera, GUI and Gizmos: plain screen/world mapping; GUI labels of the last frame are kept for the screen dump.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -42,8 +43,12 @@ namespace UnityEngine
 
     public static class GUI
     {
+        // The labels OnGUI drew in the last frame (the engine clears them before OnGUI).
+        internal static readonly List<string> _drawn = new List<string>();
+
         public static void Label(Rect position, string text)
         {
+            _drawn.Add(text);
         }
     }
 

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.ParticleSystem, AudioSource, Renderer/MeshRenderer and Material: state only, no output.
+// Stand-in for UnityEngine.ParticleSystem, AudioSource, Renderer/MeshRenderer and Material: state only; a playing AudioSource shows its clip and volume in the screen dump.
 using System;
 using System.Collections.Generic;
 
@@ -27,7 +27,7 @@ namespace UnityEngine
     }
 
     // Plays for the clip's length in real (unscaled) time; a looping source plays until stopped.
-    public class AudioSource : Behaviour
+    public class AudioSource : Behaviour, StandIn.IVisible
     {
         private bool _playing;
         private float _startedAt;
@@ -50,6 +50,8 @@ namespace UnityEngine
         {
             _playing = false;
         }
+
+        public string Describe() => isPlaying ? FormattableString.Invariant($"sound {clip.name} {volume:0.##}") : null;
     }
 
     public class Material : Object

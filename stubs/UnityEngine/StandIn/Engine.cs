@@ -72,6 +72,7 @@ namespace StandIn
             Updated?.Invoke();
             Broadcast("LateUpdate");
             LateUpdated?.Invoke();
+            GUI._drawn.Clear();
             Broadcast("OnGUI");
             RunRoutines(true);
             UnityEngine.Input.EndFrame();

@@ -53,6 +53,8 @@ namespace StandIn
             var text = new StringBuilder();
             foreach (GameObject go in Engine.Live().Where(go => go.transform.parent == null))
                 Dump(go, 0, text);
+            foreach (string label in GUI._drawn)
+                text.Append("GUI: ").AppendLine(label);
             return text.ToString();
         }
 
@@ -60,7 +62,8 @@ namespace StandIn
         {
             if (!go.activeSelf)
                 return;
-            text.Append(' ', depth * 2).Append(go.name);
+            Vector3 p = go.transform.position;
+            text.Append(' ', depth * 2).Append(go.name).Append(FormattableString.Invariant($" @{R(p.x)},{R(p.y)},{R(p.z)}"));
             foreach (Component c in go._components.Where(c => c is IVisible && (!(c is Behaviour b) || b.enabled)))
             {
                 string seen = ((IVisible)c).Describe();
@@ -71,6 +74,9 @@ namespace StandIn
             foreach (Transform child in go.transform._children)
                 Dump(child.gameObject, depth + 1, text);
         }
+
+        // Rounded to a tenth, without "-0".
+        private static float R(float v) => (float)Math.Round(v, 1) + 0f;
 
         internal static void Clear()
         {

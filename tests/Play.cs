@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using StandIn;
 using TMPro;
@@ -11,9 +12,10 @@ public static class Play
 {
     public static string NewDir() => Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
 
-    /// <summary>Starts the game like a device, its saved state in dir (a new dir is a first launch).</summary>
+    /// <summary>Starts the game like a device with English as its language, its saved state in dir (a new dir is a first launch).</summary>
     public static void Launch(string dir)
     {
+        CultureInfo.CurrentUICulture = CultureInfo.GetCultureInfo("en-US");
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
         Program.Start();
     }

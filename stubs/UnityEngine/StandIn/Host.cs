@@ -1,6 +1,7 @@
 // Stand-in for the device side of Unity: scenes in build order, input for the next frame, pause, and the screen dump.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using UnityEngine;
@@ -83,7 +84,10 @@ namespace StandIn
             OpenedUrls.Clear();
             Errors.Clear();
             IsQuitting = false;
-            SystemLanguage = SystemLanguage.English;
+            // The machine's own language, as Unity reads it on a desktop: the UI culture (LANG on Linux); the scripts
+            // parse and print numbers in the invariant culture, as on the Android player.
+            SystemLanguage = Enum.TryParse(CultureInfo.CurrentUICulture.EnglishName.Split(" (")[0], out SystemLanguage language) ? language : SystemLanguage.Unknown;
+            CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
             InternetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             SetScreen(1080, 1920, 400f);
         }

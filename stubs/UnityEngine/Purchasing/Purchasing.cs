@@ -211,6 +211,7 @@ namespace UnityEngine.Purchasing
                 }
                 else
                 {
+                    Debug.Log("Billing: purchase of " + productId + " failed: " + PurchaseFailureReason.PaymentDeclined);
                     _listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
                 }
             }

@@ -30,7 +30,7 @@ public static partial class Scenes
     {
         GameObject go = Box(name, position, new Vector3(1f, 2f, 1f)).gameObject;
         go.GetComponent<BoxCollider>().center = Vector3.up;
-        Add<Rigidbody>(go);
+        Add<Rigidbody>(go).isKinematic = true;
         Animator animator = Add<Animator>(go);
         animator.triggerStates["Climb"] = "Climbing";
         animator.SetFloat("ClimbMatchStart", 0.1f);
@@ -71,10 +71,11 @@ public static partial class Scenes
         Make<UpdateInputAxis>("ForwardAxis", null, "_axisName", "Vertical", "_axisValue", 1f);
     }
 
-    /// <summary>Use (E) picks the ball up while its trigger is in reach, Use again drops it.</summary>
+    /// <summary>Use (E) picks the ball up while its trigger is in reach, Use again drops it to the floor.</summary>
     [Scene]
     private static void PickUp()
     {
+        Box("Floor", new Vector3(0f, -0.5f, 0f), new Vector3(10f, 1f, 10f));
         GameObject player = Make("Player");
         InteractionSystem system = Add<InteractionSystem>(player);
         Add<FullBodyBipedIK>(player);
@@ -105,7 +106,8 @@ public static partial class Scenes
             "spawnPoints", new[] { first, second }, "spawnTime", 3f);
     }
 
-    /// <summary>Three road chunks and two cars move toward the camera at the manager's speed.</summary>
+    /// <summary>Three road chunks (100 long, their top at y 0) and two cars move toward the camera at the manager's speed;
+    /// a car past the road's near end falls and comes back ahead.</summary>
     [Scene]
     private static void CurvedWorld()
     {
@@ -115,10 +117,11 @@ public static partial class Scenes
         {
             chunks.Add(Make<Runner_Chunk>("Chunk" + (i + 1)));
             chunks[i].transform.position = new Vector3(0f, 0f, i * 100f);
+            Add<BoxCollider>(chunks[i].gameObject, "m_Size", new Vector3(10f, 1f, 100f), "m_Center", new Vector3(0f, -0.5f, 0f));
         }
         Set(manager, "_chunks", chunks);
         for (int i = 1; i <= 2; i++)
-            Add<Rigidbody>(Make<Runner_Car>("Car" + i).gameObject);
+            Add<BoxCollider>(Add<Rigidbody>(Make<Runner_Car>("Car" + i).gameObject).gameObject, "m_Size", new Vector3(2f, 2f, 4f));
     }
 
     /// <summary>A car loops along a straight spline of four nodes, reversed once by SplineRevert.</summary>

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Collider, BoxCollider, SphereCollider, Rigidbody and Collision: world-space boxes and spheres.
+// Stand-in for UnityEngine.Collider, BoxCollider, SphereCollider, Rigidbody and Collision: world-space boxes and spheres; a non-kinematic body falls.
 using System;
 
 namespace UnityEngine
@@ -97,6 +97,9 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public bool isKinematic { get; set; }
+
+        // Speed of the fall so far (the physics step's gravity).
+        internal float _fall;
 
         public Vector3 position
         {

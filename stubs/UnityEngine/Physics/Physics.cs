@@ -38,8 +38,35 @@ namespace UnityEngine
         private static bool Has(HashSet<(Collider, Collider)> set, Collider a, Collider b) =>
             set.Contains((a, b)) || set.Contains((b, a));
 
+        // A non-kinematic body falls (Unity's default gravity) and stops on a solid collider below its own.
+        private static void Fall(List<Collider> live)
+        {
+            foreach (Rigidbody body in Object.FindObjectsOfType<Rigidbody>())
+            {
+                if (body.isKinematic)
+                {
+                    continue;
+                }
+                body._fall += 9.81f * Time.fixedDeltaTime;
+                body.transform.position += Vector3.down * (body._fall * Time.fixedDeltaTime);
+                foreach (Collider own in body.GetComponents<Collider>())
+                {
+                    foreach (Collider other in live)
+                    {
+                        if (IsLive(own) && !own.isTrigger && !other.isTrigger && other.gameObject != body.gameObject
+                            && Overlap(own, other) && other.bounds.max.y <= own.bounds.center.y)
+                        {
+                            body.transform.position += Vector3.up * (other.bounds.max.y - own.bounds.min.y);
+                            body._fall = 0f;
+                        }
+                    }
+                }
+            }
+        }
+
         private static void Step()
         {
+            Fall(Live());
             List<Collider> live = Live();
             HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
             List<(Collider, Collider)> entered = new List<(Collider, Collider)>();

@@ -106,14 +106,14 @@ public static partial class Scenes
             "spawnPoints", new[] { first, second }, "spawnTime", 3f);
     }
 
-    /// <summary>Three road chunks (100 long, their top at y 0) and two cars move toward the camera at the manager's speed;
+    /// <summary>Four road chunks (100 long, their top at y 0, so cars placed 140 to 240 ahead land on one) and two cars move toward the camera at the manager's speed;
     /// a car past the road's near end falls and comes back ahead.</summary>
     [Scene]
     private static void CurvedWorld()
     {
         Runner_SceneManager manager = Make<Runner_SceneManager>("RunnerSceneManager", null, "speed", 20f);
         List<Runner_Chunk> chunks = new List<Runner_Chunk>();
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < 4; i++)
         {
             chunks.Add(Make<Runner_Chunk>("Chunk" + (i + 1)));
             chunks[i].transform.position = new Vector3(0f, 0f, i * 100f);

@@ -170,8 +170,8 @@ public class PrototypeTests
         Assert.InRange(carStart.z - car.position.z, 2f * 20f * 0.9f, 6f * 20f * 1.1f);
 
         Run("seconds 4.1");
-        Assert.True(At("Chunk1").z > At("Chunk3").z);
-        Assert.Equal(100f, At("Chunk1").z - At("Chunk3").z, 1);
+        Assert.True(At("Chunk1").z > At("Chunk4").z);
+        Assert.Equal(100f, At("Chunk1").z - At("Chunk4").z, 1);
 
         car.position = new Vector3(0f, -11f, 0f);
         Run("frames 2");

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Physics: overlap checks each fixed step (trigger/collision enter and exit) and Raycast.
+// Stand-in for UnityEngine.Physics: each fixed step non-kinematic bodies fall onto the solid colliders below them, then overlap checks (trigger/collision enter and exit); Raycast.
 using System;
 using System.Collections.Generic;
 

@@ -1,4 +1,4 @@
-// Stand-in for Unity IAP: initializes at once with the products asked for; every purchase fails unpaid unless a test pays it.
+// Stand-in for Unity IAP: initializes at once with the products asked for; every purchase fails unpaid, printed with its product and reason, unless a test pays it.
 using System.Collections.Generic;
 using System.Linq;
 

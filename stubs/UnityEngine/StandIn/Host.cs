@@ -1,4 +1,4 @@
-// Stand-in for the device side of Unity: scenes in build order, input for the next frame, pause, and the screen dump.
+// Stand-in for the device side of Unity: scenes in build order, the machine's language, input for the next frame, what blocks a tap, pause, and the screen dump.
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.Physics: each fixed step non-kinematic bodies fall onto the solid colliders below them, then overlap checks (trigger/collision enter and exit); Raycast.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -49,11 +50,11 @@ namespace UnityEngine
                 }
                 body._fall += 9.81f * Time.fixedDeltaTime;
                 body.transform.position += Vector3.down * (body._fall * Time.fixedDeltaTime);
-                foreach (Collider own in body.GetComponents<Collider>())
+                foreach (Collider own in body.GetComponents<Collider>().Where(c => IsLive(c) && !c.isTrigger))
                 {
                     foreach (Collider other in live)
                     {
-                        if (IsLive(own) && !own.isTrigger && !other.isTrigger && other.gameObject != body.gameObject
+                        if (!other.isTrigger && other.gameObject != body.gameObject
                             && Overlap(own, other) && other.bounds.max.y <= own.bounds.center.y)
                         {
                             body.transform.position += Vector3.up * (other.bounds.max.y - own.bounds.min.y);
@@ -66,8 +67,8 @@ namespace UnityEngine
 
         private static void Step()
         {
-            Fall(Live());
             List<Collider> live = Live();
+            Fall(live);
             HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
             List<(Collider, Collider)> entered = new List<(Collider, Collider)>();
             for (int i = 0; i < live.Count; i++)

@@ -46,8 +46,8 @@ namespace StandIn
         /// <summary>What stops a touch on the object, as Unity's UI cameras meet colliders: an enabled collider on or under a camera
         /// covers that camera's view, in front of all but the objects under the camera's root (a popup layer's own popups).</summary>
         public static GameObject Blocker(GameObject target) => Engine.Live().Where(go => go.activeInHierarchy)
-            .SelectMany(go => go.GetComponents<Collider>()).FirstOrDefault(c => c.enabled && c.GetComponentInParent<Camera>() != null
-                && !target.transform.IsChildOf(c.GetComponentInParent<Camera>().transform.root))?.gameObject;
+            .SelectMany(go => go.GetComponents<Collider>()).Where(c => c.enabled).Select(c => (c, camera: c.GetComponentInParent<Camera>()))
+            .FirstOrDefault(p => p.camera != null && !target.transform.IsChildOf(p.camera.transform.root)).c?.gameObject;
 
         public static string Dump()
         {

@@ -37,11 +37,7 @@ public static partial class Scenes
         Add<ParticleSystem>(Make<HighEndDeviceElement>("Fog").gameObject);
     }
 
-    [Extra("EllipsoidRunner")] private static void EllipsoidRunnerMusic() => Music();
-    [Extra("Room_Runner")] private static void RoomRunnerMusic() => Music();
-    [Extra("RoomDark")] private static void RoomDarkMusic() => Music();
-    [Extra("Room_TopDown")] private static void TopDownMusic() => Music();
-
+    [Extra("EllipsoidRunner"), Extra("Room_Runner"), Extra("RoomDark"), Extra("Room_TopDown")]
     private static void Music() => Make<BGMusicController>("BGMusic", null, "_bgMusic", new[] { "music_1", "music_2", "music_3" });
 
     /// <summary>A sound group switch with its off-sprite, shown while the group is off.</summary>

@@ -111,7 +111,9 @@ public class CharacterCustomizationItemLoader : MonoBehaviour
             List<CharacterCustomizationItemConfig> AllEquippedItemsConfig = SerializableConfigs.Configs;
             CharacterCustomizationItemConfig itemToEquip 
             = AllEquippedItemsConfig.Find(obj => obj.Character == _character && obj.Category == changedItem.Category && obj.Name == clothName);
-            // Unlike loading, no null check here: a name missing from the configs throws.
+            // As in loading, an unknown name leaves the category empty.
+            if (itemToEquip == null)
+                return;
             var items = itemToEquip.GetPrefabs().Select(item => _diContainer.InstantiatePrefabForComponent<ICharacterCustomizationItem>(item)).ToList();
             items.ForEach(newItem => 
             {

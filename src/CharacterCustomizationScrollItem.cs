@@ -89,7 +89,7 @@ public class CharacterCustomizationScrollItem : BaseScrollItem
                 this._buyButton.gameObject.SetActive(false);
             if (this._equipButton.gameObject.activeSelf != !isEquipped)
                 this._equipButton.gameObject.SetActive(!isEquipped);
-            if (this._equipButton.gameObject.activeSelf != isEquipped)
+            if (this._unequipButton.gameObject.activeSelf != isEquipped)
                 this._unequipButton.gameObject.SetActive(isEquipped);
         }
         else
@@ -98,7 +98,7 @@ public class CharacterCustomizationScrollItem : BaseScrollItem
                 this._buyButton.gameObject.SetActive(true);
             if (this._equipButton.gameObject.activeSelf)
                 this._equipButton.gameObject.SetActive(false);
-            if (this._equipButton.gameObject.activeSelf)
+            if (this._unequipButton.gameObject.activeSelf)
                 this._unequipButton.gameObject.SetActive(false);
         }
     }

@@ -168,10 +168,10 @@ public class CustomizationSceneController : MonoBehaviour
         if (_currentScroll != null)
         {
             // Killing the running tween stops an earlier hide or show from finishing on top of
-            // this one.
-            if (DOTween.IsTweening(_currentScroll))
+            // this one. The move tweens have the scroll's transform as their target.
+            if (DOTween.IsTweening(_currentScroll.transform))
             {
-                DOTween.Kill(_currentScroll);
+                DOTween.Kill(_currentScroll.transform);
             }
 
             _currentScroll.transform.DOLocalMove(_scrollHidePos, 0.25f).SetEase(Ease.InCubic).OnComplete(() =>
@@ -180,6 +180,9 @@ public class CustomizationSceneController : MonoBehaviour
                 // The lookup happens after the hide tween ends, so it uses the character and
                 // category current at that moment.
                 _currentScroll = _itemsScrols.Find(scroll => scroll.Character == _currentCharacter && scroll.Category == _currentCategory);
+                // None has no scroll, so a new character shows none until a category is chosen.
+                if (_currentScroll == null)
+                    return;
 
                 _currentScroll.gameObject.SetActive(true);
                 _currentScroll.transform.localPosition = _scrollHidePos;
@@ -187,7 +190,9 @@ public class CustomizationSceneController : MonoBehaviour
                 _currentScroll.transform.DOLocalMove(_scrollShowPos, 0.25f).SetEase(Ease.OutCubic).OnComplete(() =>
                 {
                     CharacterCustomizationItemConfig item = _currentScroll.CurrentlySelectedItem.Config;
-                    GameSettings.GetEquippedItem(item.Character, item.Category).EquipForPreview(item);
+                    // The empty item has no config, and there is nothing to preview.
+                    if (item != null)
+                        GameSettings.GetEquippedItem(item.Character, item.Category).EquipForPreview(item);
                 });
             });
         }
@@ -202,7 +207,8 @@ public class CustomizationSceneController : MonoBehaviour
                 _currentScroll.transform.DOLocalMove(_scrollShowPos, 0.25f).SetEase(Ease.OutCubic).OnComplete(() =>
                 {
                     CharacterCustomizationItemConfig item = _currentScroll.CurrentlySelectedItem.Config;
-                    GameSettings.GetEquippedItem(item.Character, item.Category).EquipForPreview(item);
+                    if (item != null)
+                        GameSettings.GetEquippedItem(item.Character, item.Category).EquipForPreview(item);
                 });
             }
         }
@@ -212,8 +218,9 @@ public class CustomizationSceneController : MonoBehaviour
     {
         _characterScroll.OnSelectNewItem += OnSelectNewCharacter;
 
-        // Runs on every enable, so each enable builds another full set of scrolls.
-        InitAllItemsScrolls();
+        // The scrolls are built once, on the first enable.
+        if (_itemsScrols.Count == 0)
+            InitAllItemsScrolls();
     }
 
     private void OnDisable()

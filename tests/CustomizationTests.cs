@@ -200,7 +200,7 @@ public class CustomizationTests : IDisposable
     {
         ToCustomization("Head");
         SwipeCharacters();
-        Run("seconds 0.5");
+        Assert.DoesNotContain("error", PrototypeTests.Logged("seconds 0.5"));
         Assert.Equal("Simka(Clone)", Middle);
         Assert.False(Shown("ItemScroll(Clone)"));
         Assert.Equal(RunnerCharacterID.NoLick, GameSettings.CurrentRunnerCharacter);
@@ -210,6 +210,16 @@ public class CustomizationTests : IDisposable
         Assert.Equal(RunnerCharacterID.Simka, scroll.Character);
         Assert.Equal(CharacterCustomizationCategoryType.Chest, scroll.Category);
         Assert.Equal("Vest", Text("Name"));
+    }
+
+    [Fact]
+    public void ASavedOutfitNoLongerInTheConfigsLeavesItsCategoryEmpty()
+    {
+        ToChooseCharacter();
+        PlayerPrefs.SetString("NoLick.Head".EncryptToBase64(), "Helmet".EncryptToBase64());
+        Run("tap CustomizationButton", "seconds 2.5", "tap HeadButton", "seconds 0.6", "tap ChestButton", "seconds 0.6");
+        Assert.Equal("Vest", Text("Name"));
+        Assert.Null(Bone("Head").Find("Cap(Clone)"));
     }
 
     [Fact]

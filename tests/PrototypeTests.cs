@@ -30,7 +30,7 @@ public class PrototypeTests
     private static T Field<T>(object target, string name) =>
         (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic).GetValue(target);
 
-    private static string Logged(params string[] commands)
+    internal static string Logged(params string[] commands)
     {
         TextWriter console = Console.Out;
         StringWriter log = new StringWriter();

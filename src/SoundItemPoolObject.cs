@@ -36,6 +36,8 @@ public class SoundItemPoolObject : MonoBehaviour
 
     private float _cachedVolume;
 
+    private float _volume;
+
     private SoundGroup _cachedSoundGroup;
 
     public SoundItemPoolObject SetDelegate(PoolReleaseDelegat callback)
@@ -60,6 +62,7 @@ public class SoundItemPoolObject : MonoBehaviour
 
         SoundKey = soundItem.SoundId;
         SoundTag = tag;
+        DontDestroyOnLoad = dontDestroyOnLoad;
         _cachedVolume = soundItem.Volume;
         _cachedSoundGroup = soundGroup;
         _callback = callback;
@@ -96,9 +99,10 @@ public class SoundItemPoolObject : MonoBehaviour
         // A non-negative time fades out and then releases; a negative time stops at once.
         if (time >= 0)
         {
-            float soundVolume = 1;
+            float soundVolume = _volume;
 
-            DOTween.To(() => soundVolume, value => SetVolume(value), 0, time)
+            // Targets this object, so a release kills the fade before the object is reused.
+            DOTween.To(() => soundVolume, value => SetVolume(value), 0, time).SetTarget(this)
                 .OnComplete(() =>
                 {
                     _audioSource.Stop();
@@ -167,20 +171,21 @@ public class SoundItemPoolObject : MonoBehaviour
 
     public void ChangeSoundVolumeHandler(SoundKeyType keyType, string key, float volume, float time)
     {
-        float vol = volume;
+        // Fades from the level the sound is at now.
+        float vol = _volume;
         switch (keyType)
         {
             case SoundKeyType.key:
                 {
                     if (key == SoundKey)
-                        DOTween.To(() => vol, value => SetVolume(value), volume, time);
+                        DOTween.To(() => vol, value => SetVolume(value), volume, time).SetTarget(this);
                 }
                 break;
 
             case SoundKeyType.tag:
                 {
                     if (key == SoundTag)
-                        DOTween.To(() => vol, value => SetVolume(value), volume, time);
+                        DOTween.To(() => vol, value => SetVolume(value), volume, time).SetTarget(this);
                 }
                 break;
         }
@@ -188,6 +193,7 @@ public class SoundItemPoolObject : MonoBehaviour
 
     private void SetVolume(float volume)
     {
+        _volume = volume;
         // Final volume equals item volume times 0 or 1 for the group state times the clamped
         // level; for example 0.8 × 1 × 0.5 gives 0.4.
         _audioSource.volume = _cachedVolume * (SoundManager.GetSoundGroupState(_cachedSoundGroup) ? 1f : 0f) * Mathf.Clamp01(volume);
@@ -203,9 +209,10 @@ public class SoundItemPoolObject : MonoBehaviour
         _callback = null;
         _audioSource.clip = null;
 
-        // Stops the end-of-sound coroutine so a released object does not release itself a second
-        // time.
+        // Stops the end-of-sound coroutine and the fades so a released object does not release
+        // itself a second time.
         StopAllCoroutines();
+        DOTween.Kill(this);
 
         SoundManager.ReleaseSound(this);
     }

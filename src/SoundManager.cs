@@ -149,9 +149,10 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
 
     private static void LoadSound(SoundItem soundItem)
     {
-        // The item is added on every call, duplicates included, but each SoundId loads from
-        // Resources only once. A missing or non-audio resource is stored as null.
-        _soundsDictionaryScene.Add(soundItem);
+        // Each item is listed once, and each SoundId loads from Resources only once. A missing or
+        // non-audio resource is stored as null.
+        if (!_soundsDictionaryScene.Contains(soundItem))
+            _soundsDictionaryScene.Add(soundItem);
 
         if (!_clipsData.ContainsKey(soundItem.SoundId))
         {

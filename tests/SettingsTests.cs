@@ -69,15 +69,28 @@ public class SettingsTests
         string second = NextTrack();
         Assert.NotEqual(first, second);
         float full = Volume;
-        Run("tap PopupButton", "seconds 0.2");
+        Run("tap PopupButton", "frames 2");
+        Assert.InRange(Volume, full * 0.55f, full * 0.95f);
+        Run("seconds 0.2");
         Assert.Equal(full / 2, Volume, 3);
-        Run("tap CloseButton", "seconds 0.2");
+        Run("tap CloseButton", "seconds 0.35");
         Assert.Equal(full, Volume, 3);
         Assert.Equal(first, NextTrack());
         EndGame(PopupId.Lose);
         Run("seconds 0.2");
         Assert.Contains("endgameFail", Keys);
         Assert.DoesNotContain("bgmusic", Playing.Select(s => s.SoundTag));
+    }
+
+    [Fact]
+    public void AFadeCutShortByTheTracksEndLeavesTheNextSoundOnItsObjectAlone()
+    {
+        ToChooseCharacter();
+        Run("seconds 1");
+        SoundManager.StopSound(SoundKeyType.tag, "bgmusic", 20f);
+        NextTrack();
+        Run("tap PopupButton", "frames 1");
+        Assert.Equal(1f, Playing.Single(s => s.SoundKey == "ui_click").GetComponent<AudioSource>().volume);
     }
 
     [Fact]

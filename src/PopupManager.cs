@@ -143,29 +143,30 @@ public class PopupManager : MonoBehaviour
             var popupConfirm = (PopupScreenWindowWithCloseConfirmation)popup;
             popupConfirm.AskToClosePopup(() => popup.Hide(() =>
             {
+                PopupCamera.InputEnabled = true;
+
                 ComleteClosePopup();
 
                 if (callback != null)
                     callback();
 
                 PopupCloseEvent(popup.PopupData.PopupId);
-
-                PopupCamera.InputEnabled = true;
             }),
                                         () => PopupCamera.InputEnabled = true);
             return;
         }
 
+        // Input comes back before a popup below is revealed, so it stays off until that show ends.
         popup.Hide(() =>
         {
+            PopupCamera.InputEnabled = true;
+
             ComleteClosePopup();
 
             if (callback != null)
                 callback();
 
             PopupCloseEvent(popup.PopupData.PopupId);
-
-            PopupCamera.InputEnabled = true;
         });
     }
 
@@ -181,16 +182,18 @@ public class PopupManager : MonoBehaviour
 
         var popup = popupsStack.Last();
 
+        // Input comes back before the callback, so a popup the callback shows keeps it off
+        // until its own show ends.
         popup.Hide(() =>
         {
             popup.gameObject.SetActive(false);
+
+            PopupCamera.InputEnabled = true;
 
             if (callback != null)
                 callback();
 
             PopupHideEvent(popup.PopupData.PopupId);
-
-            PopupCamera.InputEnabled = true;
         });
     }
 

@@ -31,7 +31,7 @@ public class PopupScreenFullscreen : AbstractPopupScreen
     {
         if (mainBG != null)
         {
-            mainBG.SetAlpha(0f, showTime); 
+            mainBG.SetAlpha(1f, showTime); 
         }
 
         // The callback waits a fixed showTime rather than waiting for the background tween to

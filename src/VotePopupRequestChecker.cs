@@ -8,9 +8,7 @@ public class VotePopupRequestChecker
         {
             if (_voteRequestSucccess == null)
             {
-                // This uses the same key as the push checker, so both flags share one stored
-                // value.
-                _voteRequestSucccess = new SerializedPrefsBool(StringExtensions.EncryptToBase64("Common.PushRequestSuccess"), false);
+                _voteRequestSucccess = new SerializedPrefsBool(StringExtensions.EncryptToBase64("Common.VoteRequestSuccess"), false);
             }
 
             return _voteRequestSucccess.Value;
@@ -19,7 +17,7 @@ public class VotePopupRequestChecker
         {
             if (_voteRequestSucccess == null)
             {
-                _voteRequestSucccess = new SerializedPrefsBool(StringExtensions.EncryptToBase64("Common.PushRequestSuccess"), false);
+                _voteRequestSucccess = new SerializedPrefsBool(StringExtensions.EncryptToBase64("Common.VoteRequestSuccess"), false);
             }
 
             _voteRequestSucccess.Value = value;

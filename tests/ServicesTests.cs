@@ -78,6 +78,8 @@ public class ServicesTests
         Assert.Equal(5, NotificationManager.Scheduled.Count);
         Assert.Equal(1, closed);
         Assert.Equal("Pushes {\"yes_button\":\"\"}", AppMetrica.Events.Last());
+        GameSettings.CurrentLevel = 3;
+        Assert.True(Project<VotePopupRequestChecker>().RequestAvailable);
     }
 
     [Fact]

@@ -19,7 +19,7 @@ public class HUDFPS : MonoBehaviour
 		// Each frame adds timeScale/deltaTime. At timeScale 1, thirty 1/60 s frames give 30*60/30
 		// = 60. At timeScale 0 the readout is 0.
 		timeleft -= Time.deltaTime;
-		accum += Time.timeScale / Time.deltaTime;
+		accum += Time.deltaTime > 0 ? Time.timeScale / Time.deltaTime : 0;
 		++frames;
 
 		if (timeleft <= 0.0)

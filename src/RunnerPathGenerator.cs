@@ -49,12 +49,12 @@ public class RunnerPathGenerator : MonoBehaviour
 
     /// <summary>
     /// Finds the last cumulative distance below pathDistance and lerps inside that segment. A
-    /// distance of 0 or less gives index -1, and a distance at or past the end has no next point;
-    /// both throw.
+    /// distance of 0 or less gives the first segment; a distance past the end has no next point
+    /// and throws.
     /// </summary>
     public Vector3 GetPosition(float pathDistance)
     {
-        var i = pathDist.FindLastIndex(dist => dist < pathDistance);
+        var i = Mathf.Max(0, pathDist.FindLastIndex(dist => dist < pathDistance));
         var tempPositionLerp = Vector3.Lerp(path[i], path[i + 1],
             (pathDistance - pathDist[i]) / (pathDist[i + 1] - pathDist[i]));
         return tempPositionLerp;
@@ -62,7 +62,7 @@ public class RunnerPathGenerator : MonoBehaviour
 
     public Vector3 GetForward(float pathDistance)
     {
-        var i = pathDist.FindLastIndex(dist => dist < pathDistance);
+        var i = Mathf.Max(0, pathDist.FindLastIndex(dist => dist < pathDistance));
         // Direction runs from the segment start transform toward the next one, using the start
         // transform's up as the roll reference.
         var tempForward = Quaternion.LookRotation(pathTR[i + 1].position - pathTR[i].position,
@@ -72,7 +72,7 @@ public class RunnerPathGenerator : MonoBehaviour
 
     public Vector3 GetUp(float pathDistance)
     {
-        var i = pathDist.FindLastIndex(dist => dist < pathDistance);
+        var i = Mathf.Max(0, pathDist.FindLastIndex(dist => dist < pathDistance));
         var tempUp = pathTR[i].up;
         return tempUp;
     }

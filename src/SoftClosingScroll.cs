@@ -137,7 +137,7 @@ public class SoftClosingScroll : MonoBehaviour
         {
             // Stops a running snap without completing it, so its OnComplete does not run. The next
             // release snap clears _isScrolling instead.
-            DOTween.Kill(_tween, false);
+            _tween.Kill(false);
         }
 
         _startTouchPos = _currentTouchPos;

@@ -203,6 +203,7 @@ public class PrototypeTests
         RunnerPathGenerator generator = Host.Find("PathGenerator").GetComponent<RunnerPathGenerator>();
         Assert.Equal(new[] { 0f, 2.5f, 7.5f, 12.5f, 17.5f, 22.5f, 27.5f, 32.5f, 37.5f, 40f }, generator.Path.Select(p => p.z));
         Assert.Equal(40f, generator.Lenght);
+        Assert.Equal(new Vector3(0f, 0f, 0f), generator.GetPosition(0f));
         Transform dots = Host.Find("~DotsGeneration").transform;
         Assert.Equal(new[] { 11f, 21f, 31f }, Enumerable.Range(0, dots.childCount).Select(i => dots.GetChild(i).position.z));
     }

@@ -46,9 +46,9 @@ namespace Games {
 
 		public virtual void Reuse() {
 			subItems.ForEach(subItem => {
+				// A null subitem is logged and skipped.
 				if (subItem == null) Debug.Log(transform.name);
-				// A null subitem is logged, and the call just after still runs on it.
-				subItem.Reuse();
+				else subItem.Reuse();
 			});
 		}
 

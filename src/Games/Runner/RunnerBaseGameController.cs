@@ -226,11 +226,12 @@ namespace Games.Runner
         }
 
         /// <summary>
-        /// Waits for the character to land before winning, so no win happens in mid-air.
+        /// Waits for the character to land before winning, so no win happens in mid-air, and
+        /// while a loss stands, so a hit before landing wins only after a revive.
         /// </summary>
         IEnumerator CheckGrounded()
         {
-            while (!_runnerCharacterController.IsGrounded)
+            while (!_runnerCharacterController.IsGrounded || _levelLose)
             {
                 yield return new WaitForEndOfFrame();
             }

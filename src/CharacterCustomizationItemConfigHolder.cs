@@ -7,18 +7,18 @@ using UnityEngine;
 /// </summary>
 public class CharacterCustomizationItemConfigHolder : ScriptableObject
 {
-    private static CharacterCustomizationItemConfigHolder _levelsDictionary;
+    private static CharacterCustomizationItemConfigHolder _instance;
 
     [SerializeField] private List<CharacterCustomizationItemConfig> _configs;
 
     public static CharacterCustomizationItemConfigHolder Load()
     {
-        if (_levelsDictionary == null)
+        if (_instance == null)
         {
             // Returns null if no asset exists at this Resources path.
-            _levelsDictionary = Resources.Load<CharacterCustomizationItemConfigHolder>("CharacterCustomization/CharacterCustomizationItemConfigHolder");
+            _instance = Resources.Load<CharacterCustomizationItemConfigHolder>("CharacterCustomization/CharacterCustomizationItemConfigHolder");
         }
-        return _levelsDictionary;
+        return _instance;
     }
 
     public List<CharacterCustomizationItemConfig> Configs { get { return _configs; } }

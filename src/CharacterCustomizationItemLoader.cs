@@ -54,8 +54,7 @@ public class CharacterCustomizationItemLoader : MonoBehaviour
 
     private void LoadItems()
     {
-        var  SerializableConfigs = CharacterCustomizationItemConfigHolder.Load();
-        List<CharacterCustomizationItemConfig> AllEquippedItemsConfig = SerializableConfigs.Configs;
+        List<CharacterCustomizationItemConfig> allItemConfigs = CharacterCustomizationItemConfigHolder.Load().Configs;
 
         // One entry per category, in a fixed order: chest, face, head, legs.
         this._equippedItemsConfigs = new List<CharacterCustomizationEquippedItem>() 
@@ -73,11 +72,11 @@ public class CharacterCustomizationItemLoader : MonoBehaviour
 
             // Only the customization scene shows previews; other scenes always show the saved
             // item.
-            string clothName = SceneManager.GetActiveScene().name == LevelId.CharacterCustomization.ToString() ? (equippedItem.PreviewItemName != "None" ? equippedItem.PreviewItemName : equippedItem.EquippedItemName) : equippedItem.EquippedItemName;
-            if (clothName != "None")
+            string clothName = SceneManager.GetActiveScene().name == LevelId.CharacterCustomization.ToString() ? (equippedItem.PreviewItemName != CharacterCustomizationEquippedItem.NoneItem ? equippedItem.PreviewItemName : equippedItem.EquippedItemName) : equippedItem.EquippedItemName;
+            if (clothName != CharacterCustomizationEquippedItem.NoneItem)
             {
                 CharacterCustomizationItemConfig itemToEquip 
-                = AllEquippedItemsConfig.Find(obj => obj.Character == _character && obj.Category == equippedItem.Category && obj.Name == clothName);
+                = allItemConfigs.Find(obj => obj.Character == _character && obj.Category == equippedItem.Category && obj.Name == clothName);
                 // An unknown saved name is ignored, leaving that category empty.
                 if (itemToEquip != null)
                 {
@@ -98,19 +97,18 @@ public class CharacterCustomizationItemLoader : MonoBehaviour
     private void OnEquippedItemsChanged(CharacterCustomizationEquippedItem changedItem)
     {
         // Uses the same scene rule as loading to pick preview or saved item.
-        string clothName = SceneManager.GetActiveScene().name == LevelId.CharacterCustomization.ToString() ? (changedItem.PreviewItemName != "None" ? changedItem.PreviewItemName : changedItem.EquippedItemName) : changedItem.EquippedItemName;
+        string clothName = SceneManager.GetActiveScene().name == LevelId.CharacterCustomization.ToString() ? (changedItem.PreviewItemName != CharacterCustomizationEquippedItem.NoneItem ? changedItem.PreviewItemName : changedItem.EquippedItemName) : changedItem.EquippedItemName;
         // FindAll copies the matches first, so removing from the list during ForEach is safe.
         this._loadedEquipment.FindAll(obj => obj.Category == changedItem.Category).ForEach(loadedEquipment => 
         {
             this._loadedEquipment.Remove(loadedEquipment);
             loadedEquipment.Destroy();
         });
-        if (clothName != "None")
+        if (clothName != CharacterCustomizationEquippedItem.NoneItem)
         {
-            var  SerializableConfigs = CharacterCustomizationItemConfigHolder.Load();
-            List<CharacterCustomizationItemConfig> AllEquippedItemsConfig = SerializableConfigs.Configs;
+            List<CharacterCustomizationItemConfig> allItemConfigs = CharacterCustomizationItemConfigHolder.Load().Configs;
             CharacterCustomizationItemConfig itemToEquip 
-            = AllEquippedItemsConfig.Find(obj => obj.Character == _character && obj.Category == changedItem.Category && obj.Name == clothName);
+            = allItemConfigs.Find(obj => obj.Character == _character && obj.Category == changedItem.Category && obj.Name == clothName);
             // As in loading, an unknown name leaves the category empty.
             if (itemToEquip == null)
                 return;
@@ -129,8 +127,6 @@ public class CharacterCustomizationItemLoader : MonoBehaviour
     /// </summary>
     public void ResetPreviewItems()
     {
-        var SerializableConfigs = CharacterCustomizationItemConfigHolder.Load();
-        List<CharacterCustomizationItemConfig> allEquippedItemsConfig = SerializableConfigs.Configs;
         this._equippedItemsConfigs = new List<CharacterCustomizationEquippedItem>()
         {
            

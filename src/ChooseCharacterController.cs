@@ -19,7 +19,7 @@ public class ChooseCharacterController : MonoBehaviour
     /// </summary>
     private void OnSelectCharacer(CharacterScrollItem character)
     {
-        CharacterConfig config = GameSettings.CharactersConfigs.Find(config1 => config1.CharacterID == character.CharacterID);
+        CharacterConfig config = GameSettings.CharactersConfigs.Find(candidate => candidate.CharacterID == character.CharacterID);
         if (_choosedButton.gameObject.activeSelf != config.Unlocked)
         {
             _choosedButton.gameObject.SetActive(config.Unlocked);
@@ -47,7 +47,7 @@ public class ChooseCharacterController : MonoBehaviour
     /// </summary>
     public void BuyCharacter()
     {
-        CharacterConfig characerConfig = GameSettings.CharactersConfigs.Find(config1 => config1.CharacterID == _scroll.CurrentlySelectedItem.CharacterID);
+        CharacterConfig characerConfig = GameSettings.CharactersConfigs.Find(candidate => candidate.CharacterID == _scroll.CurrentlySelectedItem.CharacterID);
         if (_wallet.BuyForBolts(characerConfig.Price))
         {
             characerConfig.IsBought = true;

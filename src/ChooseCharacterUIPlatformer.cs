@@ -52,11 +52,11 @@ public class ChooseCharacterUIPlatformer : MonoBehaviour
             _itemsInScroll[i].Init(itemsConfigs[i]);
         }
         // An index of 0 or -1 (nothing repaired) resets the scroll to the start.
-        int closedIndex = itemsConfigs.FindLastIndex(obj => obj.Fixed);
+        int lastFixedIndex = itemsConfigs.FindLastIndex(obj => obj.Fixed);
 
-        if (closedIndex > 0)
+        if (lastFixedIndex > 0)
         {
-            float setToX = scrollArea.contentContainer.transform.InverseTransformPoint(_itemsInScroll[closedIndex].transform.position).x;
+            float setToX = scrollArea.contentContainer.transform.InverseTransformPoint(_itemsInScroll[lastFixedIndex].transform.position).x;
             // Scrolls only once the target lies past half the visible area, so early items leave
             // the strip at the start.
             if (setToX - scrollArea.VisibleAreaLength / 2 > 0)

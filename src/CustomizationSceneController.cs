@@ -54,7 +54,7 @@ public class CustomizationSceneController : MonoBehaviour
                 CharacterCustomizationEquippedItem currentlyEquippedItem = GameSettings.GetEquippedItem(byCharacterGroup.Key, byCategoryGroup.Key);
                 
                 // "None" means nothing is equipped for this pair, so the scroll opens on index 0.
-                if (currentlyEquippedItem.EquippedItemName == "None")
+                if (currentlyEquippedItem.EquippedItemName == CharacterCustomizationEquippedItem.NoneItem)
                 {
                     newScroll.InitWithItems(byCharacterGroup.Key, byCategoryGroup.Key, scrollItems, 0);
                 }
@@ -147,7 +147,7 @@ public class CustomizationSceneController : MonoBehaviour
 
         _characterScroll.ItemsInScroll.ForEach(obj => obj.ItemLoaderController.ResetPreviewItems());
 
-        CharacterConfig config = GameSettings.CharactersConfigs.Find(config1 => config1.CharacterID == newCharacter.CharacterID);
+        CharacterConfig config = GameSettings.CharactersConfigs.Find(candidate => candidate.CharacterID == newCharacter.CharacterID);
         // The runner character only changes to an unlocked one. The active character changes in
         // any case, so a locked character can still be viewed.
         if (config.Unlocked)

@@ -4,7 +4,7 @@ using UnityEngine;
 
 public static class DeviceInfo
 {
-	private static DeviceAspectRatio _deviceAspectRatio = 0;
+	private static DeviceAspectRatio _deviceAspectRatio = DeviceAspectRatio.none;
 
 	/// <summary>
 	/// Diagonal in inches from pixels and dpi; above 6.5 counts as a tablet. Example: 1536x2048 at

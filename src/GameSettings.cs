@@ -79,7 +79,7 @@ public class GameSettings
 
 		if (item == null)
 		{
-			item = new CharacterCustomizationEquippedItem(character, category, "None");
+			item = new CharacterCustomizationEquippedItem(character, category, CharacterCustomizationEquippedItem.NoneItem);
 			_equippedItems.Add(item);
 		}
 

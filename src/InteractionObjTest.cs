@@ -35,12 +35,12 @@ public class InteractionObjTest : MonoBehaviour
                 if(_pickedGo != null)
                     _pickedGo.SendMessage("Drop");
                 // The prompt switches back to interact only after 0.5 seconds.
-                Invoke("HARDCODEFIX", 0.5f);
+                Invoke("ClearPicked", 0.5f);
             }
         }
     }
 
-    void HARDCODEFIX()
+    void ClearPicked()
     {
         _isPicked = false;
     }

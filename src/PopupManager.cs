@@ -197,13 +197,13 @@ public class PopupManager : MonoBehaviour
         });
     }
 
-    public virtual void RemovePopupFromStack(int id)
+    public virtual void RemovePopupFromStack(int index)
     {
         // Out of range indexes are ignored, so with fewer than two popups the penultimate removal
         // does nothing.
-        if (id >= 0 && popupsStack.Count > id)
+        if (index >= 0 && popupsStack.Count > index)
         {
-            var popup = popupsStack[id];
+            var popup = popupsStack[index];
             popupsStack.Remove(popup);
             Destroy(popup.gameObject);
         }
@@ -219,9 +219,9 @@ public class PopupManager : MonoBehaviour
         // Removes every hidden popup and keeps those still shown, usually only the top one.
         while (popupsStack.Any(obj => !obj.IsShown))
         {
-            var id = popupsStack.FindIndex(obj => !obj.IsShown);
-            var popup = popupsStack[id];
-            popupsStack.RemoveAt(id);
+            var index = popupsStack.FindIndex(obj => !obj.IsShown);
+            var popup = popupsStack[index];
+            popupsStack.RemoveAt(index);
             Destroy(popup.gameObject);
         }
     }

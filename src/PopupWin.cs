@@ -179,7 +179,7 @@ public class PopupWin : PopupScreenWindow
         // A finish cutscene is played in the runner scene first, then ChooseCharacter is loaded.
         if(currentLevelConfig.HasFinishCutScene)
         {
-            RoomRunnerGameController.RoomRunnerForCutSceneMazafakka = true;
+            RoomRunnerGameController.RoomRunnerForCutScene = true;
             RoomRunnerGameController.CutSceneForPlaying = currentLevelConfig.FinishCutScene;
             RoomRunnerGameController.NextLevel = LevelId.ChooseCharacter;
             _levelChanger.StartLoadLevel(LevelId.Room_Runner, true, null);

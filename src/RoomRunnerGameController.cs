@@ -13,7 +13,7 @@ public class RoomRunnerGameController : RunnerBaseGameController
     /// <summary>
     /// Static flags outlive scene loads; they are read when the next room-run scene starts.
     /// </summary>
-    public static bool RoomRunnerForCutSceneMazafakka = false;
+    public static bool RoomRunnerForCutScene = false;
     public static UnityEngine.Timeline.TimelineAsset CutSceneForPlaying;
 
     public static LevelId NextLevel = LevelId.ChooseCharacter;
@@ -48,7 +48,7 @@ public class RoomRunnerGameController : RunnerBaseGameController
     {
         // Cutscene mode skips all level setup, so Update has to leave this mode and load the next
         // level.
-        _cutSceneMode = RoomRunnerForCutSceneMazafakka;
+        _cutSceneMode = RoomRunnerForCutScene;
         if (_cutSceneMode)
         {
             _guiCamera.gameObject.SetActive(false);
@@ -143,13 +143,13 @@ public class RoomRunnerGameController : RunnerBaseGameController
 
     protected override void Update()
     {
-        if (_cutSceneMode && RoomRunnerForCutSceneMazafakka)
+        if (_cutSceneMode && RoomRunnerForCutScene)
         {
             // Once the director is no longer playing, the flag is cleared before loading so the
             // load is only requested once.
             if (_playableDirector.state != UnityEngine.Playables.PlayState.Playing)
             {
-                RoomRunnerForCutSceneMazafakka = false;
+                RoomRunnerForCutScene = false;
                 LoadNextLevel();
             }
         }

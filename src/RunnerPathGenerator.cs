@@ -108,7 +108,7 @@ public class RunnerPathGenerator : MonoBehaviour
                 // Construct the path by finding the closest points to the old point position.
                 while (points.Count > 0)
                 {
-                    var closestPoint = points.OrderBy(point2 => Vector3.Distance(point2.position, oldPointPos))
+                    var closestPoint = points.OrderBy(point => Vector3.Distance(point.position, oldPointPos))
                         .First();
                     oldPointPos = closestPoint.position;
                     points.Remove(closestPoint);

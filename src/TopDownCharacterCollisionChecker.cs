@@ -22,7 +22,7 @@ public class TopDownCharacterCollisionChecker : MonoBehaviour
             if (item != null && item.ItemType == CollectedItemType.RoomCollectItem)
             {
                 other.gameObject.SetActive(false);
-                _gameController.DoSomeAction(WinConditionType.CollectItemInRoom);
+                _gameController.AddProgress(WinConditionType.CollectItemInRoom);
             }
         }
 

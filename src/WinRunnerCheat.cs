@@ -14,7 +14,7 @@ public class WinRunnerCheat : AbstractButton
     {
         _gameController.LevelWinConditions.ForEach(obj =>
         {
-            _gameController.DoSomeAction(obj.ConditionType, obj.PassSolutionCount);
+            _gameController.AddProgress(obj.ConditionType, obj.PassSolutionCount);
         });
     }
 }

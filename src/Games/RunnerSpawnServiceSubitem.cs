@@ -23,8 +23,8 @@ namespace Games {
 		/// </summary>
 		private void RememberAll(Transform tr) {
 			objMemory.Add(new RunnerSpawnServiceSubitemMemory(tr, tr.parent, tr.localPosition, tr.localRotation, tr.gameObject.activeSelf));
-			foreach (Transform obj in tr) {
-				RememberAll(obj);
+			foreach (Transform child in tr) {
+				RememberAll(child);
 			}
 		}
 
@@ -32,15 +32,15 @@ namespace Games {
 		/// Only values that differ are written, which avoids needless transform changes.
 		/// </summary>
 		private void RestoreObject() {
-			objMemory.ForEach(subitem => {
-				if (subitem.Obj.parent != subitem.Parent)
-					subitem.Obj.SetParent(subitem.Parent);
-				if (subitem.Obj.localPosition != subitem.Position)
-					subitem.Obj.localPosition = subitem.Position;
-				if (subitem.Obj.localRotation != subitem.Rotation)
-					subitem.Obj.localRotation = subitem.Rotation;
-				if (subitem.Obj.gameObject.activeSelf != subitem.ActiveSelf)
-					subitem.Obj.gameObject.SetActive(subitem.ActiveSelf);
+			objMemory.ForEach(saved => {
+				if (saved.Obj.parent != saved.Parent)
+					saved.Obj.SetParent(saved.Parent);
+				if (saved.Obj.localPosition != saved.Position)
+					saved.Obj.localPosition = saved.Position;
+				if (saved.Obj.localRotation != saved.Rotation)
+					saved.Obj.localRotation = saved.Rotation;
+				if (saved.Obj.gameObject.activeSelf != saved.ActiveSelf)
+					saved.Obj.gameObject.SetActive(saved.ActiveSelf);
 
 			});
 		}

@@ -65,7 +65,7 @@ namespace Map
 
             if (currentLevelConfig.HasFinishCutScene)
             {
-                RoomRunnerGameController.RoomRunnerForCutSceneMazafakka = true;
+                RoomRunnerGameController.RoomRunnerForCutScene = true;
                 RoomRunnerGameController.CutSceneForPlaying = currentLevelConfig.FinishCutScene;
                 RoomRunnerGameController.NextLevel = LevelId.ChooseCharacter;
                 _levelChanger.StartLoadLevel(LevelId.Room_Runner, true, null);

@@ -49,7 +49,7 @@ namespace Games.Runner
             if (_type == CollectedItemType.Bolt)
             {
                 _wallet.AddBolts(1);
-                _gameController.DoSomeAction(WinConditionType.CollectBolts);
+                _gameController.AddProgress(WinConditionType.CollectBolts);
             }
             else if (_type == CollectedItemType.SparePart)
             {

@@ -28,7 +28,7 @@ namespace Games.Runner
         [SerializeField] int _forceLevel;
         
         /// <summary>
-        /// Clears the lose flag before reviving so DoSomeAction can again detect a win or a failed
+        /// Clears the lose flag before reviving so AddProgress can again detect a win or a failed
         /// condition.
         /// </summary>
         public override void ContinueGame()
@@ -59,7 +59,7 @@ namespace Games.Runner
             _roadSpawnService.Init(
                 currentLevel.ItemRunnerUsedRoadChunks
                     .Select(obj => obj.GetComponent<RunnerSpawnServiceItem>())
-                    .Where(obj2 => !obj2.IsBadItem)
+                    .Where(item => !item.IsBadItem)
                     .ToList(),
                 _roadStartGenerationPoint,
                 _cameraTR,
@@ -68,15 +68,15 @@ namespace Games.Runner
             _enviromentSpawnService.Init(
                 currentLevel.UsedEnviromentChunks
                     .Select(obj => obj.GetComponent<RunnerSpawnServiceItem>())
-                    .Where(obj2 => !obj2.IsBadItem)
+                    .Where(item => !item.IsBadItem)
                     .ToList(),
                 _enviromentStartGenerationPoint,
                 _cameraTR,
                 40
             );
 
-            // The list is shared with the level config, so progress added through DoSomeAction
-            // changes the loaded Level's conditions directly.
+            // The level hands out its own copy of the targets, so progress added through AddProgress
+            // starts from zero on each play and leaves the loaded Level's conditions alone.
             _levelWinConditions = currentLevel.WinConditions;
             _targetsVisualizer.Init(_levelWinConditions);
       

@@ -160,12 +160,12 @@ namespace Games.Runner
             _scanCameraSetupPivot = pivot;
         }
 
-        public virtual void DoSomeAction(WinConditionType type)
+        public virtual void AddProgress(WinConditionType type)
         {
-            DoSomeAction(type, 1);
+            AddProgress(type, 1);
         }
 
-        public virtual void DoSomeAction(WinConditionType type, float amount)
+        public virtual void AddProgress(WinConditionType type, float amount)
         {
             if (type == WinConditionType.CollectBolts)
             {

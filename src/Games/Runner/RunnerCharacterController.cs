@@ -121,7 +121,7 @@ namespace Games.Runner
             float moved = Run(_speed * deltaTime);
             if (_roomChunk != null && moved > 0f)
             {
-                _gameController.DoSomeAction(WinConditionType.CompleteRoomRun, moved);
+                _gameController.AddProgress(WinConditionType.CompleteRoomRun, moved);
             }
 
             float sideStep = _lineChangeSpeed * deltaTime;

@@ -24,7 +24,7 @@ namespace Games.Runner {
 		private void OnEnable() {
 			List<CollectedItemController> container =
 				GetComponentsInChildren<CollectedItemController>().ToList().FindAll(obj => obj.Type == CollectedItemType.Bolt)
-					.OrderByDescending(obj2 => Vector3.Distance(_dockPoint.position, obj2.transform.position))
+					.OrderByDescending(bolt => Vector3.Distance(_dockPoint.position, bolt.transform.position))
 					.ToList();
 			for (int i = 0; i < container.Count; i++) {
 				container[i].transform.localRotation *= Quaternion.Euler(0, -20 * i, 0);
@@ -37,18 +37,17 @@ namespace Games.Runner {
 		private void ApplyObjectsToSpline() {
 			// Snaps top-level subitems onto the nearest sampled point of the road spline, lifted
 			// 0.07 units.
-			float interporateStep = 100 / this.road.RoadSpline.Length;
 			subItems.ForEach(obj => {
 				// A subitem that has another subitem above it is skipped, so it keeps its place
 				// relative to its parent.
-				if (!obj.GetComponentsInParent<RunnerSpawnServiceSubitem>().Any(obj2 => obj2 != obj)) {
+				if (!obj.GetComponentsInParent<RunnerSpawnServiceSubitem>().Any(parent => parent != obj)) {
 					List<float> splineParams = new List<float>();
-					float popResult = 0;
-					while (popResult <= 1.0f) {
-						splineParams.Add(popResult);
+					float sampleParam = 0;
+					while (sampleParam <= 1.0f) {
+						splineParams.Add(sampleParam);
 						// Samples are taken every 0.1 divided by the spline length in parameter
 						// terms, so longer roads get more samples.
-						popResult += 0.1f / this.road.RoadSpline.Length;
+						sampleParam += 0.1f / this.road.RoadSpline.Length;
 					}
 
 					float nearestParam = splineParams.OrderBy(paramIter =>

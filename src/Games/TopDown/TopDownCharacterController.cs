@@ -111,7 +111,7 @@ namespace Games.TopDown
             ReadSwipe();
             transform.position += _direction * (_speed * Time.deltaTime);
             // The time played under control is what a Timer target counts.
-            _gameController.DoSomeAction(WinConditionType.Timer, Time.deltaTime);
+            _gameController.AddProgress(WinConditionType.Timer, Time.deltaTime);
         }
 
         /// <summary>

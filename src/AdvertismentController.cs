@@ -157,8 +157,7 @@ public class AdvertismentController : SingletonMonoBehaviour<AdvertismentControl
             return false;
         if (!IsAvailable(adType))
             return false;
-        bool status = _adBehavior.Show(adType);
-        return status;
+        return _adBehavior.Show(adType);
     }
     public bool Show(AdType adType, string tag)
     {
@@ -173,8 +172,7 @@ public class AdvertismentController : SingletonMonoBehaviour<AdvertismentControl
             return false;
         if (!IsAvailable(adType))
             return false;
-        bool status = _adBehavior.Show(adType, tag);
-        return status;
+        return _adBehavior.Show(adType, tag);
     }
     public void Hide(AdType adType)
     {

@@ -21,13 +21,13 @@ public class CharacterCustomizationChooseCategoryButton : AbstractButton
         if (DOTween.IsTweening(transform, false))
             DOTween.Kill(transform, false);
         // Selected buttons grow to 1.5 times size over a quarter second.
-        ShortcutExtensions.DOScale(transform, Vector3.one * 1.5f, 0.25f).SetEase(Ease.InOutCubic);
+        transform.DOScale(Vector3.one * 1.5f, 0.25f).SetEase(Ease.InOutCubic);
     }
 
     public void Deselect()
     {
         if (DOTween.IsTweening(transform, false))
             DOTween.Kill(transform, false);
-        ShortcutExtensions.DOScale(transform, Vector3.one, 0.25f).SetEase(Ease.InOutCubic);
+        transform.DOScale(Vector3.one, 0.25f).SetEase(Ease.InOutCubic);
     }
 }

@@ -19,7 +19,7 @@ public class CharacterCustomizationEquippedItem
         this._category = category;
         // Pref key is "Character.Category" encoded to Base64; the default name is stored encoded
         // the same way.
-        this._savedEquippedItemName = new SerializedPrefsString(string.Format("{0}.{1}", (object)this._character.ToString(), (object)this._category.ToString()).EncryptToBase64(), defaultEquippedItemName.EncryptToBase64());
+        this._savedEquippedItemName = new SerializedPrefsString(string.Format("{0}.{1}", this._character.ToString(), this._category.ToString()).EncryptToBase64(), defaultEquippedItemName.EncryptToBase64());
     }
 
     public RunnerCharacterID Character 

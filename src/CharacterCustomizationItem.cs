@@ -27,7 +27,7 @@ public class CharacterCustomizationItem : MonoBehaviour, ICharacterCustomization
         // In the Room_TopDown scene the item is scaled by 1.4 to match the characters there.
         transform.localScale = Vector3.one * (SceneManager.GetActiveScene().name == LevelId.Room_TopDown.ToString() ? 1.4f : 1f);
 
-        foreach (HumanBodyBones bone in HumanBodyBones.GetValues(typeof(HumanBodyBones)))
+        foreach (HumanBodyBones bone in System.Enum.GetValues(typeof(HumanBodyBones)))
         {
             // Only bones the item rig has are stored; LateUpdate assumes the tracked character has
             // each of them.

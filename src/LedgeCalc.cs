@@ -43,12 +43,11 @@ public class LedgeCalc : MonoBehaviour
     {
         if (_cachedLedges.Count > 0)
         {
-            // Debug rays only. The dot value is computed but not used.
+            // Debug rays only.
             for (int i = 0; i < _cachedLedges.Count; i++)
             {
                 Transform ledge = _cachedLedges[i];
                 Vector3 direction = (ledge.position - transform.position).normalized;
-                float dot = Vector3.Dot(transform.forward, direction);
 
                 Debug.DrawRay(transform.position + Vector3.up * 1.5f, direction, Color.green);
             }

@@ -17,7 +17,7 @@ public class LocalizationController : SingletonMonoBehaviour<LocalizationControl
     [SerializeField] private string _localeID;
     private TMP_FontAsset _font;
     public static TMP_FontAsset Font {
-        get { return SingletonMonoBehaviour<LocalizationController>.Instance._font; }
+        get { return Instance._font; }
     }
     
     private List<string> _supportedLanguages = new List<string>

@@ -47,7 +47,7 @@ public class PopupLose : PopupScreenWindow
     private void Init(List<WinCondition> winConditions)
     {
         // Only the first condition is described. First throws if the list is empty.
-        WinCondition winCondition = winConditions.First<WinCondition>();
+        WinCondition winCondition = winConditions.First();
         _winTargetDescription.text = winCondition.Description;
     }
 
@@ -73,12 +73,12 @@ public class PopupLose : PopupScreenWindow
     /// </summary>
     private void OnEnable()
     {
-        SingletonMonoBehaviour<AdvertismentController>.Instance.OnRewardRecieved += OnRewardRecieved;
+        AdvertismentController.Instance.OnRewardRecieved += OnRewardRecieved;
     }
 
     private void OnDisable()
     {
-        SingletonMonoBehaviour<AdvertismentController>.Instance.OnRewardRecieved -= OnRewardRecieved;
+        AdvertismentController.Instance.OnRewardRecieved -= OnRewardRecieved;
     }
 
     private void OnRewardRecieved(int anount, string rewardTag)

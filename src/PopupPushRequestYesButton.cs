@@ -14,8 +14,8 @@ public class PopupPushRequestYesButton : AbstractButton
         // Marks the request as accepted before the notifications are set up, so the checker does
         // not ask again.
         _pushRequestChecker.PushRequestSuccess = true;
-        SingletonMonoBehaviour<PushController>.Instance.Create();
-        SingletonMonoBehaviour<PushController>.Instance.CreatePushes();
+        PushController.Instance.Create();
+        PushController.Instance.CreatePushes();
 
         // The event name and parameter are analytics keys and must stay stable for reporting.
         AnalyticsController.LogEventToAppMetrica("Pushes", new List<string>() { "yes_button" });

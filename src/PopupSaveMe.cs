@@ -63,16 +63,16 @@ public class PopupSaveMe : PopupScreenWindow
 
     private void OnEnable()
     {
-        SingletonMonoBehaviour<AdvertismentController>.Instance.OnShowed += OnShowAds;
-        SingletonMonoBehaviour<AdvertismentController>.Instance.OnClosed += OnCloseAds;
-        SingletonMonoBehaviour<AdvertismentController>.Instance.OnRewardRecieved += OnRewardRecieved;
+        AdvertismentController.Instance.OnShowed += OnShowAds;
+        AdvertismentController.Instance.OnClosed += OnCloseAds;
+        AdvertismentController.Instance.OnRewardRecieved += OnRewardRecieved;
     }
 
     private void OnDisable()
     {
-        SingletonMonoBehaviour<AdvertismentController>.Instance.OnShowed -= OnShowAds;
-        SingletonMonoBehaviour<AdvertismentController>.Instance.OnClosed -= OnCloseAds;
-        SingletonMonoBehaviour<AdvertismentController>.Instance.OnRewardRecieved -= OnRewardRecieved;
+        AdvertismentController.Instance.OnShowed -= OnShowAds;
+        AdvertismentController.Instance.OnClosed -= OnCloseAds;
+        AdvertismentController.Instance.OnRewardRecieved -= OnRewardRecieved;
     }
 
     /// <summary>

@@ -108,7 +108,7 @@ public class PopupWin : PopupScreenWindow
                 _collectedScrewCountVisualizer.text = string.Format("+ {0}", pNewValue.ToString());
             }, _collectedScrewCount * 2, 1f).OnStart(()=> {
                 // Four yoyo loops pulse the panel up to 1.2 and back twice.
-                var sequence = _screwCountPanel.transform.DOScale(Vector3.one * 1.2f, 0.25f).SetLoops(4, LoopType.Yoyo);
+                _screwCountPanel.transform.DOScale(Vector3.one * 1.2f, 0.25f).SetLoops(4, LoopType.Yoyo);
             });
             
         }

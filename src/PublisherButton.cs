@@ -11,7 +11,7 @@ public class PublisherButton : AbstractButton
 
     protected void InternetSuccesses()
     {
-        StringExtensions.LogEditor("Переход по ссылке на издателя", Color.green);
+        "Переход по ссылке на издателя".LogEditor(Color.green);
         Application.OpenURL(string.Empty);
     }
 }

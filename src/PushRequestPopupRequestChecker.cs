@@ -11,7 +11,7 @@ public class PushRequestPopupRequestChecker
             // The prefs wrapper is created lazily on first access, by either get or set.
             if(_pushRequestSucccess == null)
             {
-                _pushRequestSucccess = new SerializedPrefsBool(StringExtensions.EncryptToBase64("Common.PushRequestSuccess"), false);
+                _pushRequestSucccess = new SerializedPrefsBool("Common.PushRequestSuccess".EncryptToBase64(), false);
             }
 
             return _pushRequestSucccess.Value;
@@ -20,7 +20,7 @@ public class PushRequestPopupRequestChecker
         {
             if (_pushRequestSucccess == null)
             {
-                _pushRequestSucccess = new SerializedPrefsBool(StringExtensions.EncryptToBase64("Common.PushRequestSuccess"), false);
+                _pushRequestSucccess = new SerializedPrefsBool("Common.PushRequestSuccess".EncryptToBase64(), false);
             }
 
             _pushRequestSucccess.Value = value;

@@ -9,6 +9,6 @@ public class RateButton : AbstractButton
 	{
 		Debug.Log("rate button pressed");
 		
-		SingletonMonoBehaviour<RateController>.Instance.RateNow();
+		RateController.Instance.RateNow();
 	}
 }

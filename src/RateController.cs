@@ -20,7 +20,7 @@ public class RateController : SingletonMonoBehaviour<RateController>
 	/// </summary>
 	private void Transition()
 	{
-		SingletonMonoBehaviour<RateController>.Instance.IsVotingAvailibale.Value = false;
+		Instance.IsVotingAvailibale.Value = false;
 
 		Application.OpenURL("market://details?id=" + "com.example.runnergame");
 	}

@@ -55,9 +55,8 @@ public class RunnerPathGenerator : MonoBehaviour
     public Vector3 GetPosition(float pathDistance)
     {
         var i = Mathf.Max(0, pathDist.FindLastIndex(dist => dist < pathDistance));
-        var tempPositionLerp = Vector3.Lerp(path[i], path[i + 1],
+        return Vector3.Lerp(path[i], path[i + 1],
             (pathDistance - pathDist[i]) / (pathDist[i + 1] - pathDist[i]));
-        return tempPositionLerp;
     }
 
     public Vector3 GetForward(float pathDistance)
@@ -65,16 +64,14 @@ public class RunnerPathGenerator : MonoBehaviour
         var i = Mathf.Max(0, pathDist.FindLastIndex(dist => dist < pathDistance));
         // Direction runs from the segment start transform toward the next one, using the start
         // transform's up as the roll reference.
-        var tempForward = Quaternion.LookRotation(pathTR[i + 1].position - pathTR[i].position,
+        return Quaternion.LookRotation(pathTR[i + 1].position - pathTR[i].position,
                               pathTR[i].up) * Vector3.forward;
-        return tempForward;
     }
 
     public Vector3 GetUp(float pathDistance)
     {
         var i = Mathf.Max(0, pathDist.FindLastIndex(dist => dist < pathDistance));
-        var tempUp = pathTR[i].up;
-        return tempUp;
+        return pathTR[i].up;
     }
 
 

@@ -8,7 +8,7 @@ public class VotePopupRequestChecker
         {
             if (_voteRequestSucccess == null)
             {
-                _voteRequestSucccess = new SerializedPrefsBool(StringExtensions.EncryptToBase64("Common.VoteRequestSuccess"), false);
+                _voteRequestSucccess = new SerializedPrefsBool("Common.VoteRequestSuccess".EncryptToBase64(), false);
             }
 
             return _voteRequestSucccess.Value;
@@ -17,7 +17,7 @@ public class VotePopupRequestChecker
         {
             if (_voteRequestSucccess == null)
             {
-                _voteRequestSucccess = new SerializedPrefsBool(StringExtensions.EncryptToBase64("Common.VoteRequestSuccess"), false);
+                _voteRequestSucccess = new SerializedPrefsBool("Common.VoteRequestSuccess".EncryptToBase64(), false);
             }
 
             _voteRequestSucccess.Value = value;

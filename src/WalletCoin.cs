@@ -23,7 +23,6 @@ public class WalletCoin
 	{
 		// The default is stored in encrypted form so reads decrypt it the same way as written
 		// values.
-		string stringEncryptValue = _encryptionService.Encrypt(defaultValue.ToString());
-		_coinPrefs = new SerializedPrefsString(prefsName, stringEncryptValue);
+		_coinPrefs = new SerializedPrefsString(prefsName, _encryptionService.Encrypt(defaultValue.ToString()));
 	}
 }

@@ -25,7 +25,7 @@ namespace Logo
         /// <summary>
         /// Defaults to true, so the movie plays until the flag is saved as false.
         /// </summary>
-        private SerializedPrefsBool _firstIntro = new SerializedPrefsBool(StringExtensions.EncryptToBase64("FirstIntro"), true);
+        private SerializedPrefsBool _firstIntro = new SerializedPrefsBool("FirstIntro".EncryptToBase64(), true);
         
 
         private void Start()

@@ -119,7 +119,7 @@ namespace Games.Runner {
 
 		private void BombLightning(Vector3 position) {
 			// A new effect object is created for every bomb and is not pooled.
-			var go = Instantiate(_bombLight.gameObject) as GameObject;
+			var go = Instantiate(_bombLight.gameObject);
 			_bombLightning = go.GetComponent<ParticleSystem>();
 
 			_bombLightning.transform.position = position;

@@ -12,7 +12,7 @@ namespace Games.Runner
     {
         [SerializeField] List<RunnerObstacleNotifyReciever> recievers;
 
-        public List<INotifiable> Recievers {  get { return recievers.Select((obj) => obj as INotifiable).ToList(); } }
+        public List<INotifiable> Recievers {  get { return recievers.Cast<INotifiable>().ToList(); } }
 
         private void OnTriggerEnter(Collider other)
         {
@@ -25,8 +25,7 @@ namespace Games.Runner
 
         public void NotifyRecievers()
         {
-            // Unassigned list entries are skipped; the cast to INotifiable also yields null for
-            // any entry that does not implement it.
+            // Unassigned list entries are skipped.
             Recievers.FindAll((obj) => obj != null).ForEach((reciever) =>
             {
                 reciever.Notify();

@@ -59,13 +59,13 @@ public class RunnerObstaclesGenerator : MonoBehaviour
         // give no obstacles.
         for (var i = 10; i < dots.Count; i += 10)
         {
-            var tempPrefab = obstaclesForTesting.GetRandomItem();
-            var tempPrefabSimple = Instantiate(tempPrefab.gameObject).transform;
-            tempPrefabSimple.SetParent(dotsGenerationParent);
+            var prefab = obstaclesForTesting.GetRandomItem();
+            var obstacle = Instantiate(prefab.gameObject).transform;
+            obstacle.SetParent(dotsGenerationParent);
             // The lateral offset is -1, 0 or 1 road widths, because the int overload of
             // Random.Range excludes its max. It is along world X, not across the path.
-            tempPrefabSimple.transform.position = dots[i] + new Vector3(Random.Range(-1, 2) * roadWidth, 0, 0);
-            tempPrefabSimple.rotation = Quaternion.LookRotation(forwards[i], ups[i]);
+            obstacle.transform.position = dots[i] + new Vector3(Random.Range(-1, 2) * roadWidth, 0, 0);
+            obstacle.rotation = Quaternion.LookRotation(forwards[i], ups[i]);
         }
     }
 }

@@ -37,12 +37,12 @@ namespace Games {
 		#region Overrides of RunnerSpawnService
 
 		protected override RunnerSpawnServiceItem SpawnChunkAt(Vector3 spawnPoint) {
-			var randomPool = _poolsOfSpawn.First();
-			var obj = randomPool.GetObjectFromPool();
+			var nextPool = _poolsOfSpawn.First();
+			var obj = nextPool.GetObjectFromPool();
 			// The used pool moves to the back of the list, so each pool comes up once per cycle.
 			_poolsOfSpawn.RemoveAt(0);
-			_poolsOfSpawn.Add(randomPool);
-			obj.Pool = randomPool;
+			_poolsOfSpawn.Add(nextPool);
+			obj.Pool = nextPool;
 			obj.transform.SetParent(_startGenerationPoint);
 			obj.transform.position = spawnPoint;
 			obj.Reuse();

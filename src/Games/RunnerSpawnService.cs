@@ -13,11 +13,11 @@ namespace Games {
 		protected List<RunnerSpawnServiceItem> _prefabsForSpawn;
 		protected float _spawnDistance = 50;
 
-		protected List<RunnerSpawnServiceItem> _spawnedPrefabs = new List<RunnerSpawnServiceItem>();
+		protected List<RunnerSpawnServiceItem> _spawnedItems = new List<RunnerSpawnServiceItem>();
 		protected List<GenericPool<RunnerSpawnServiceItem>> _poolsOfSpawn = new List<GenericPool<RunnerSpawnServiceItem>>();
 
 		public List<RunnerSpawnServiceItem> SpawnedItems {
-			get { return this._spawnedPrefabs; }
+			get { return this._spawnedItems; }
 		}
 
 		/// <summary>
@@ -47,13 +47,13 @@ namespace Games {
 			Vector3 point = _startGenerationPoint.position;
 			do {
 				var newChunk = SpawnChunkAt(point);
-				_spawnedPrefabs.Add(newChunk);
+				_spawnedItems.Add(newChunk);
 				point = newChunk.DockPoint.position;
 			} while (Vector3.Distance(point, _cameraTR.position) < _spawnDistance);
 		}
 
 		private void SpawnNextChunk() {
-			_spawnedPrefabs.Add(SpawnChunkAt(_spawnedPrefabs.Last().DockPoint.position));
+			_spawnedItems.Add(SpawnChunkAt(_spawnedItems.Last().DockPoint.position));
 		}
 
 		protected virtual RunnerSpawnServiceItem SpawnChunkAt(Vector3 spawnPoint) {
@@ -73,11 +73,11 @@ namespace Games {
 		/// dock point is behind the camera on z.
 		/// </summary>
 		private void Update() {
-			if (_spawnedPrefabs.Count > 0) {
-				RunnerSpawnServiceItem firstItem = _spawnedPrefabs.First();
-				RunnerSpawnServiceItem lastItem = _spawnedPrefabs.Last();
+			if (_spawnedItems.Count > 0) {
+				RunnerSpawnServiceItem firstItem = _spawnedItems.First();
+				RunnerSpawnServiceItem lastItem = _spawnedItems.Last();
 				if (firstItem.DockPoint.position.z < _cameraTR.position.z) {
-					_spawnedPrefabs.Remove(firstItem);
+					_spawnedItems.Remove(firstItem);
 					firstItem.Release();
 				}
 

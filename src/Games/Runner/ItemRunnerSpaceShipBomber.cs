@@ -83,9 +83,9 @@ namespace Games.Runner {
 
 		protected void DropBombAnimation(float splinePos) {
 			// Drops two bombs 65% of the time, otherwise one.
-			int randomValue = UnityEngine.Random.Range(0f, 1f) < 0.65f ? 2 : 1;
+			int bombCount = UnityEngine.Random.Range(0f, 1f) < 0.65f ? 2 : 1;
 			List<RunnerSpawnInRuntimeObstacleController> container = new List<RunnerSpawnInRuntimeObstacleController>();
-			for (int i = 0; i < randomValue; i++) {
+			for (int i = 0; i < bombCount; i++) {
 				container.Add(_bombPool.GetItem());
 			}
 
@@ -94,7 +94,7 @@ namespace Games.Runner {
 			// from -1, 0 and 1 and never repeat.
 			bombLinePositions.Add(_character.CurrentLine);
 			List<int> searchList = new List<int>() {-1, 0, 1};
-			while (bombLinePositions.Count < randomValue) {
+			while (bombLinePositions.Count < bombCount) {
 				bombLinePositions.Add(searchList
 					.FindAll(obj => !bombLinePositions.Contains(obj)).GetRandomItem());
 			}
@@ -130,14 +130,14 @@ namespace Games.Runner {
 			if (!_movementStarted) return;
 			if (_movementComplete) return;
 			// The ship keeps a fixed normalized distance ahead of the player's progress.
-			float timeParam = _character.DistanceTraveledNormalizedParam + _distanceToPlayerNormalized;
-			timeParam = Mathf.Clamp(timeParam, 0, 1);
-			this._currentPos = timeParam;
+			float splineParam = _character.DistanceTraveledNormalizedParam + _distanceToPlayerNormalized;
+			splineParam = Mathf.Clamp(splineParam, 0, 1);
+			this._currentPos = splineParam;
 			transform.position = _mySpline.GetPositionOnSpline(this._currentPos);
 			transform.rotation =
 				_mySpline.GetOrientationOnSpline(this._currentPos);
 
-			if (timeParam >= _endPos) {
+			if (splineParam >= _endPos) {
 				_movementComplete = true;
 				HideUFO();
 			}
